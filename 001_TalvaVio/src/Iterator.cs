@@ -1,0 +1,257 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace TalvaVio
+{
+    /// <summary>
+    /// Iteriert bei einer Methode oder einer Aktion.
+    /// </summary>
+    public class Iterator : IDisposable
+    {
+        /// <summary>
+        /// Die Aktion, die bei jedem Schritt ausgeführt wird.
+        /// </summary>
+        private Action _action;
+
+        /// <summary>
+        /// Die Methode, die bei jedem Schritt ausgeführt wird.
+        /// </summary>
+        private Func<Task> _function;
+
+        /// <summary>
+        /// Erlaubt es, eine Iteration gezielt abzubrechen.
+        /// </summary>
+        private CancellationTokenSource _cancellationTokenSource;
+
+        /// <summary>
+        /// Gibt an, ob bereits alle benötigten Ressourcen freigegeben wurden.
+        /// </summary>
+        private bool _disposedValue = false;
+
+        /// <summary>
+        /// Gibt an, ob die Methode, die bei jeder Iteration ausgeführt wird, im Anschluss ausgeführt werden soll
+        /// oder darauf gewartet wird, dass die Methode zuerst ausgeführt wird.
+        /// </summary>
+        public bool After { get; set; }
+
+        /// <summary>
+        /// Gibt an, nach welcher Zeit die Iteration wiederholt wird.
+        /// Die Zeit vergeht oder wird unterbrochen abhängig vom <see cref="After" />-Parameter.
+        /// </summary>
+        public TimeSpan Interval { get; set; }
+
+        /// <summary>
+        /// Gibt an, ob die Iteration derzeit ausgeführt wird.
+        /// </summary>
+        public bool IsRunning => _cancellationTokenSource != null;
+
+
+        /// <summary>
+        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// </summary>
+        /// <param name="function">Die Methode, die bei jedem Schritt ausgeführt wird.</param>
+        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
+        public Iterator(Func<Task> function, TimeSpan interval) : this(function, interval, true)
+        {
+
+        }
+
+        /// <summary>
+        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// </summary>
+        /// <param name="action">Die Aktion, die bei jedem Schritt ausgeführt wird.</param>
+        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
+        public Iterator(Action action, TimeSpan interval) : this(action, interval, true)
+        {
+
+        }
+
+        /// <summary>
+        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// </summary>
+        /// <param name="function">Die Methode, die bei jedem Schritt ausgeführt wird.</param>
+        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
+        /// <param name="after">Gibt an, ob die Methode nach dem Intervall ausgeführt werden soll.</param>
+        public Iterator(Func<Task> function, TimeSpan interval, bool after)
+        {
+            // Each constructor sets only one of the action or the function. If the one given is
+            // null, the loop only waits.
+            this._function = function;
+            this.After = after;
+            this.Interval = interval;
+        }
+
+        /// <summary>
+        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// </summary>
+        /// <param name="action">Die Aktion, die bei jedem Schritt ausgeführt wird.</param>
+        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
+        /// <param name="after">Gibt an, ob die Methode nach dem Intervall ausgeführt werden soll.</param>
+        public Iterator(Action action, TimeSpan interval, bool after)
+        {
+            this._action = action;
+            this.After = after;
+            this.Interval = interval;
+        }
+
+        /// <summary>
+        /// Invokes the methods contained in <see cref="_action" /> and/or <see cref="_function" />
+        /// either at the start or at the end of an interval until
+        ///  the iteration is stopped.
+        /// </summary>
+        private async Task InvokeAndWaitAsync()
+        {
+            // Only a cancelled or failed wait, or a cleared token source, ends the loop. An
+            // exception from the action or function also ends it, and nothing observes that
+            // exception.
+            while (true)
+            {
+                // With After false the wait comes first, so the first call happens one Interval
+                // after Start. With After true the first call is immediate.
+                if (!After)
+                {
+                    try
+                    {
+                        // Stop sets the source to null, which ends the loop here.
+                        if (_cancellationTokenSource == null)
+                        {
+                            break;
+                        }
+
+                        await Task.Delay(Interval, _cancellationTokenSource.Token).ConfigureAwait(false);
+                    }
+                    catch
+                    {
+                        // Stop's Cancel makes the delay throw, and its Dispose can make the Token
+                        // read throw. Both end the loop.
+                        break;
+                    }
+                }
+
+                // The action wins if both were set.
+                if (_action != null)
+                {
+                    _action();
+                }
+                else if (_function != null)
+                {
+                    // The next wait starts only after the function completes. With an Interval of
+                    // 5 s and a run of 2 s, calls are 7 s apart.
+                    await _function().ConfigureAwait(false);
+                }
+
+                if (After)
+                {
+                    try
+                    {
+                        if (_cancellationTokenSource == null)
+                        {
+                            break;
+                        }
+
+                        await Task.Delay(Interval, _cancellationTokenSource.Token).ConfigureAwait(false);
+                    }
+                    catch
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+
+        #region IDisposable Support
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!_disposedValue)
+            {
+                if (disposing)
+                {
+                    // Stop comes before the semaphore is disposed because Stop itself needs the
+                    // semaphore. A later Start throws ObjectDisposedException at Wait.
+                    Stop();
+                    _semaphore?.Dispose();
+                }
+
+                _disposedValue = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        #endregion
+
+        private readonly SemaphoreSlim _semaphore = new SemaphoreSlim(1, 1);
+
+        /// <summary>
+        /// Starts the current iteration.
+        /// </summary>
+        public void Start()
+        {
+            // This is a quick check without the lock. It is repeated inside the lock so that
+            // concurrent calls create only one source and one loop.
+            if (_cancellationTokenSource != null)
+            {
+                return;
+            }
+
+            _semaphore.Wait();
+            try
+            {
+                if (_cancellationTokenSource != null)
+                {
+                    return;
+                }
+
+                _cancellationTokenSource = new CancellationTokenSource();
+            }
+            finally
+            {
+                _semaphore.Release();
+            }
+
+            // The task is not awaited. The loop and the action run on a thread-pool thread, not on
+            // the UI thread.
+            Task.Run(InvokeAndWaitAsync);
+        }
+
+        /// <summary>
+        /// Stops the current iteration.
+        /// </summary>
+        public void Stop()
+        {
+            if (_cancellationTokenSource == null)
+            {
+                return;
+            }
+
+            _semaphore.Wait();
+            try
+            {
+                if (_cancellationTokenSource == null)
+                {
+                    return;
+                }
+
+                // Cancel comes before Dispose so that a pending delay wakes and the loop exits.
+                _cancellationTokenSource.Cancel();
+
+                _cancellationTokenSource.Dispose();
+            }
+            catch (ObjectDisposedException)
+            {
+
+            }
+            finally
+            {
+                // The source is cleared even if Cancel or Dispose threw, so IsRunning turns false
+                // and Start can begin again.
+                _cancellationTokenSource = null;
+                _semaphore.Release();
+            }
+        }
+    }
+}

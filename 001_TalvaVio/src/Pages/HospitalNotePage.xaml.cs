@@ -1,0 +1,60 @@
+using TalvaVio.CustomComponents;
+using TalvaVio.Extensions;
+using TalvaVio.Models;
+
+using Xamarin.Forms.Xaml;
+
+namespace TalvaVio.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [XamlFilePath("Pages/HospitalNotePage.xaml")]
+    public partial class HospitalNotePage : BasePages.BasePage
+    {
+        Survey _survey;
+        SurveyAnswer _note1, _note2, _note3;
+
+        public HospitalNotePage(Survey data)
+        {
+            //Generate Response for These Questions
+            _survey = data;
+
+            InitializeComponent();
+
+            // The question ids 46, 66 and 65 tie each note to its survey question; changing them
+            // files the answer under another question.
+            _note1 = new SurveyAnswer { Question = "Hospital Note", SurveyQuestionId = 46, IsFollowUp = true };
+            _note2 = new SurveyAnswer { Question = "Injury Note", SurveyQuestionId = 66, IsFollowUp = true };
+            _note3 = new SurveyAnswer { Question = "Concerns Note", SurveyQuestionId = 65, IsFollowUp = true };
+        }
+
+        public async void OnNextButtonClickedEvent(object sender, System.EventArgs e)
+        {
+            // IsBusy blocks a second tap from pushing SummaryPage twice while the first push is
+            // awaited; it is reset in finally even if navigation throws.
+            if (IsBusy)
+                return;
+            IsBusy = true;
+            try
+            {
+                // Answer and AppUIAnswer get the same cleaned text, at most 200 characters because
+                // each Editor has MaxLength 200.
+                _note1.Answer = _note1.AppUIAnswer = hospital_note.Text.RemoveSpecialsChars();
+                _note1.ModifierAnswerId = 20;
+                // Replace rather than add, so returning to this page overwrites earlier notes
+                // instead of duplicating them.
+                _survey.ReplaceSurveyAnswer(_note1);
+                _note2.Answer = _note2.AppUIAnswer = injury_note.Text.RemoveSpecialsChars();
+                _note2.ModifierAnswerId = 20;
+                _survey.ReplaceSurveyAnswer(_note2);
+                _note3.Answer = _note3.AppUIAnswer = concerns_note.Text.RemoveSpecialsChars();
+                _note3.ModifierAnswerId = 20;
+                _survey.ReplaceSurveyAnswer(_note3);
+                await Navigation.PushAsync(new SummaryPage(_survey));
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,542 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading.Tasks;
+using TalvaVio.ApiModels;
+using TalvaVio.Models;
+using TalvaVioApi.Common.V1;
+using Newtonsoft.Json;
+using Polly;
+using Polly.Retry;
+using Xamarin.Forms;
+
+namespace TalvaVio
+{
+	public class Services
+	{
+		private const int RecordingChunkSize = 3 * 1024 * 1024; // 3 Megabytes
+
+		private readonly HttpClient _httpClient;
+
+		private readonly string _apiUrl;
+		private readonly string _apiOAuthUrl;
+
+		readonly byte[] _mod = new byte[256]; // placeholder: RSA public key modulus
+		readonly byte[] _exp = new byte[] { 1, 0, 1 };
+
+		public Services()
+		{
+			HttpClientHandler httpClientHandler = GetInsecureHandler();
+
+			_httpClient = new HttpClient(httpClientHandler)
+			{
+				Timeout = TimeSpan.FromMinutes(5)
+			};
+
+			_apiUrl = Settings.ApiUrl;
+			_apiOAuthUrl = Settings.ApiOAuthUrl;
+		}
+
+		private App App => (App) Application.Current;
+
+		private string ApiToken
+		{
+			get => App.ApiToken;
+			set => App.ApiToken = value;
+		}
+
+		private DateTime? ApiTokenExpiry
+		{
+			get => App.ApiTokenExpiry;
+			set => App.ApiTokenExpiry = value;
+		}
+
+		private static HttpClientHandler GetInsecureHandler()
+		{
+			return new HttpClientHandler
+			{
+				ServerCertificateCustomValidationCallback = (message, cert, chain, errors) =>
+				{
+					return errors == System.Net.Security.SslPolicyErrors.None;
+				}
+			};
+		}
+
+		#region Question list
+
+		public async Task<GetQuestionListResponse> GetQuestions(SurveyType surveyType = SurveyType.Default)
+		{
+			return await Get<GetQuestionListResponse>($"questions?surveyType={surveyType}");
+		}
+
+		#endregion
+
+		#region Complaints / Severity
+
+		public async Task<ComplaintsSearchResponse> SearchComplaints(string input)
+		{
+			return await Get<ComplaintsSearchResponse>("complaints/search?input=" + input);
+		}
+
+		#endregion
+
+		#region Screening countries
+
+		public async Task<List<string>> GetScreeningCountries()
+		{
+			return await Get<List<string>>("screeningCountries");
+		}
+
+		#endregion
+
+		#region Triage Notes
+
+		public async Task<List<TriageNoteModel>> GetTriageNotes(string type)
+		{
+			return await Get<List<TriageNoteModel>>("triageNotes?type=" + type);
+		}
+
+		#endregion
+
+		#region Hospitals
+
+		public async Task<List<HospitalModel>> GetHospitals(double userX, double userY)
+		{
+			return await Get<List<HospitalModel>>("hospitals?x=" + userX.ToString(CultureInfo.InvariantCulture) + "&y=" + userY.ToString(CultureInfo.InvariantCulture));
+		}
+
+		public async Task<List<KeyValueModel>> GetHospitalConfig(int hospitalId)
+		{
+			return await Get<List<KeyValueModel>>($"hospitals/{hospitalId}/config");
+		}
+
+		#endregion
+
+		#region Urgent Care Centers
+
+		public async Task<List<HospitalModel>> GetUrgentCareCenters()
+		{
+			return await Get<List<HospitalModel>>("urgentCareCenters");
+		}
+
+		#endregion
+
+		#region Save/load Patient data
+
+		public async Task<string> SaveVisitor(VisitorModel visitor)
+		{
+			return  await Post<string>("visitors", visitor);
+		}
+
+		public async Task<HealthCardValidationStatus> ValidateHealthCard(VisitorModel visitorInput)
+		{
+			try
+			{
+				return await Post<HealthCardValidationStatus>("visitors/validate", visitorInput);
+			}
+			catch(TaskCanceledException)
+			{
+				return HealthCardValidationStatus.Timeout;
+			}
+			catch(Exception)
+			{
+				return HealthCardValidationStatus.Offline;
+			}
+		}
+
+		public async Task<PatientCtasModel> GetCtas(string visitorUId)
+		{
+			return await Get<PatientCtasModel>("visitors/" + visitorUId + "/ctas");
+		}
+
+		public async Task<int> GetWaitTime(string visitorUId, double drivingTime)
+		{
+			return await Get<int>(FormattableString.Invariant($"visitors/{visitorUId}/waitTime?drivingTime={drivingTime}"));
+		}
+
+		public async Task<PatientStatusCode> GetPatientStatus(string visitorUId)
+		{
+			PatientStatusModel response = await Get<PatientStatusModel>($"visitors/{visitorUId}/status");
+			return response.PatientStatus;
+		}
+
+		public async Task CancelVisit(string visitorUId)
+		{
+			await Post<string>("visitors/" + visitorUId + "/cancelVisit");
+		}
+
+		public async Task TriagedNoEc(string visitorUId)
+		{
+			await Post<string>("visitors/" + visitorUId + "/triagedNoEC");
+		}
+
+		#endregion
+
+		public async Task SaveComplaints(string visitorUId, IList<ComplaintAnswerModel> complaints)
+		{
+			await Post<string>("visitors/" + visitorUId + "/complaints", complaints);
+		}
+
+		public async Task<bool> SaveSurvey(string visitorUId, IList<SurveyAnswer> survey)
+		{
+			try
+			{
+				await Post<string>("visitors/" + visitorUId + "/surveys", survey);
+				return true;
+			}
+			catch(Exception)
+			{
+				return false;
+			}
+		}
+
+		#region Virtual Hospital
+
+		public async Task<HospitalModel> GetVirtualER()
+		{
+			return new HospitalModel
+			{
+				Name = "Virtual ER Test",
+				Address1 = "Vitual Address Avenue",
+				Phone = "9055555555"
+			};
+		}
+
+		#endregion
+
+		#region Driving time
+
+		public async Task<int> GetDrivingTime(double userX, double userY, double hospitalX, double hospitalY)
+		{
+			return await Get<int>(FormattableString.Invariant($"drivingTime?x1={userX}&y1={userY}&x2={hospitalX}&y2={hospitalY}"));
+		}
+
+		#endregion
+
+		public async Task SaveDoctorComment(string visitorUId, string doctorInitials, Stream recordStream, IProgress<int> progress = null)
+		{
+			await AuthenticateIfNeededAsync();
+
+			int chunks = TotalChunks(recordStream, RecordingChunkSize);
+
+			SaveDoctorCommentRequest request = new SaveDoctorCommentRequest
+			{
+				Chunks = chunks,
+				DoctorInitials = doctorInitials
+			};
+
+			string streamId = await Post<string>("doctorRecording/" + visitorUId, request);
+			string url = _apiUrl + "/doctorRecording/" + streamId;
+
+			await UploadStreamWithRetryAsync(recordStream, url, RecordingChunkSize, progress);
+		}
+
+		private async Task UploadStreamWithRetryAsync(Stream stream, string url, int chunkSize, IProgress<int> progress = null)
+		{
+			AsyncRetryPolicy<bool> retryPolicy = Polly.Policy
+				.Handle<HttpRequestException>()
+				.OrResult<bool>(r => !r)
+				.WaitAndRetryAsync(
+						retryCount: 3,
+						sleepDurationProvider: retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
+
+			int chunkNumber = 0;
+			foreach(byte[] chunk in GetStreamChunks(stream, chunkSize))
+			{
+				Exception exception = null;
+				if(!await retryPolicy.ExecuteAsync(async () =>
+				{
+					try
+					{
+						await UploadChunkAsync(chunk, url + $"/chunk/{chunkNumber}");
+						return true;
+					}
+					catch(Exception ex)
+					{
+						exception = ex;
+						return false;
+					}
+				}))
+				{
+					throw exception;
+				}
+
+				chunkNumber++;
+
+				if(progress != null)
+				{
+					int percent = (int)(((double)chunkNumber / TotalChunks(stream, chunkSize)) * 100);
+					progress.Report(percent);
+				}
+			}
+		}
+
+		private int TotalChunks(Stream stream, int chunkSize)
+		{
+			return (int)Math.Ceiling((double)stream.Length / chunkSize);
+		}
+
+		private IEnumerable<byte[]> GetStreamChunks(Stream stream, int chunkSize)
+		{
+			var buffer = new byte[chunkSize];
+			var bytesRead = 0;
+
+			// read will return anywhere from 0 to numBytesToRead
+			while((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0)
+			{
+				if(bytesRead < chunkSize)
+				{
+					byte[] slice = new byte[bytesRead];
+					Array.Copy(buffer, slice, bytesRead);
+					yield return slice;
+				}
+				else
+				{
+					yield return buffer.ToArray();
+				}
+			}
+		}
+
+		private async Task UploadChunkAsync(byte[] chunk, string url)
+		{
+			await AuthenticateIfNeededAsync();
+
+			using var content = new MultipartFormDataContent();
+			content.Add(new ByteArrayContent(chunk), "file", Guid.NewGuid().ToString());
+
+			var checksum = CalculateChecksum(chunk);
+			content.Add(new StringContent(checksum), "checksum");
+
+			using var request = new HttpRequestMessage(HttpMethod.Post, url);
+			var headerValue = $"Bearer {ApiToken}";
+			request.Headers.Add("Authorization", headerValue);
+
+			request.Content = content;
+
+			var response = await _httpClient.SendAsync(request);
+			await ValidateResponse(response);
+		}
+
+		public string CalculateChecksum(byte[] fileBytes)
+		{
+			using SHA256 sha = SHA256.Create();
+			return BitConverter.ToString(sha.ComputeHash(fileBytes))
+				.Replace("-", "").ToLowerInvariant();
+		}
+
+		private async Task<T> Get<T>(string relativeUrl)
+		{
+			await AuthenticateIfNeededAsync();
+
+			var url = _apiUrl + "/" + relativeUrl;
+
+			var headerValue = $"Bearer {ApiToken}";
+
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url);
+			request.Headers.Add("Authorization", headerValue);
+
+			LogService.Debug($"Services Get: url = {url}");
+
+			HttpResponseMessage response = await _httpClient.SendAsync(request);
+
+			if(response.StatusCode == HttpStatusCode.Unauthorized)
+			{
+				await AuthenticateAsync();
+
+				headerValue = $"Bearer {ApiToken}";
+				request = new HttpRequestMessage(HttpMethod.Get, url);
+				request.Headers.Add("Authorization", headerValue);
+
+				LogService.Debug($"Services Get: url = {url}");
+
+				response = await _httpClient.SendAsync(request);
+			}
+
+			await ValidateResponse(response);
+
+			string json = await response.Content.ReadAsStringAsync();
+
+			return ParseResponse<T>(json);
+		}
+
+		private async Task<T> Post<T>(string relativeUrl, object data = null)
+		{
+			await AuthenticateIfNeededAsync();
+
+			var url = _apiUrl + "/" + relativeUrl;
+
+			string content       = null;
+			var    headerValue = $"Bearer {ApiToken}";
+
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
+			request.Headers.Add("Authorization", headerValue);
+
+			if(data != null)
+			{
+				content = JsonConvert.SerializeObject(data);
+				request.Content = new StringContent(content, Encoding.UTF8, "application/json");
+			}
+
+			LogService.Debug($"Services Post: url = {url}, content = {content}");
+			HttpResponseMessage response = await _httpClient.SendAsync(request);
+
+			if(response.StatusCode == HttpStatusCode.Unauthorized)
+			{
+				await AuthenticateAsync();
+
+				headerValue = $"Bearer {ApiToken}";
+				request = new HttpRequestMessage(HttpMethod.Post, url);
+				request.Headers.Add("Authorization", headerValue);
+
+				if(data != null)
+				{
+					request.Content = new StringContent(content, Encoding.UTF8, "application/json");
+				}
+
+				LogService.Debug($"Services Post: url = {url}, content = {content}");
+				response = await _httpClient.SendAsync(request);
+			}
+
+			await ValidateResponse(response);
+
+			string json = await response.Content.ReadAsStringAsync();
+
+			return ParseResponse<T>(json);
+		}
+
+		private async Task AuthenticateAsync()
+		{
+			var url = _apiOAuthUrl;
+
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url)
+			{
+				Content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
+				{
+					new KeyValuePair<string, string>("grant_type",    "client_credentials"),
+					new KeyValuePair<string, string>("client_id",     "<CLIENT_ID>"),
+					new KeyValuePair<string, string>("client_secret", CreateSecret())
+				})
+			};
+
+			LogService.Debug($"Services AuthenticateAsync: url = {url}");
+
+			HttpResponseMessage response = await _httpClient.SendAsync(request);
+			
+			await ValidateResponse(response);
+
+			string json = await response.Content.ReadAsStringAsync();
+
+			AccessTokenResponse accessTokenResponse = ParseResponse<AccessTokenResponse>(json);
+
+			ApiToken = accessTokenResponse.AccessToken;
+			ApiTokenExpiry = DateTime.Now.AddSeconds(accessTokenResponse.ExpiresInSeconds - 60 * 15);
+		}
+
+		private async Task AuthenticateIfNeededAsync()
+		{
+			if(string.IsNullOrEmpty(ApiToken) || !ApiTokenExpiry.HasValue || ApiTokenExpiry.Value < DateTime.Now)
+			{
+				await AuthenticateAsync();
+			}
+		}
+
+		private string CreateSecret()
+		{
+			RSACryptoServiceProvider cryptoServiceProvider = new RSACryptoServiceProvider(2048);
+			cryptoServiceProvider.ImportParameters(new RSAParameters
+			{
+				Modulus  = _mod,
+				Exponent = _exp
+			});
+
+		   string dataToEncrypt = DateTime.UtcNow.ToString("yyyyMMddHHmm");
+		   byte[]            plainText = Encoding.ASCII.GetBytes(dataToEncrypt);
+
+		   return Convert.ToBase64String(cryptoServiceProvider.Encrypt(plainText, RSAEncryptionPadding.Pkcs1));
+		}
+
+		private async Task ValidateResponse(HttpResponseMessage response)
+		{
+			string requestContent = await response.Content.ReadAsStringAsync();
+			string url = response.RequestMessage.RequestUri.ToString();
+
+			string loggedContent = string.Equals(url, _apiOAuthUrl, StringComparison.OrdinalIgnoreCase) ? "(hidden)" : requestContent;
+			LogService.Debug($"Services ValidateResponse: url = {url}, statusCode = {response.StatusCode}, content = {loggedContent}");
+
+			if(response.StatusCode == HttpStatusCode.Forbidden)
+			{
+				throw new ApiUnauthorizedException($"Forbidden {url}. This is likely caused by an invalid credentials. " + requestContent);
+			}
+
+			if(response.StatusCode == HttpStatusCode.Unauthorized)
+			{
+				throw new ApiUnauthorizedException($"Unauthorized status code was returned from the remote server {url}. This is likely caused by an invalid access token. " + requestContent);
+			}
+
+			if(response.StatusCode == HttpStatusCode.BadRequest)
+			{
+				ErrorListResponse error = null;
+
+				try
+				{
+					error = ParseResponse<ErrorListResponse>(requestContent);
+				}
+				catch { }
+
+				if(error != null && error.Errors != null && error.Errors.Count > 0)
+				{
+					var e = error.Errors[0];
+					throw new ApiBadRequestException(e.ErrorCode, e.Details);
+				}
+
+				AuthenticationErrorResponse authError = AuthenticationErrorResponse.TryParse(requestContent);
+				if(authError != null && authError.TryGetErrorCode() != null)
+				{
+					throw new ApiAuthenticationException(authError.TryGetErrorCode(), "Login Error");
+				}
+
+				throw new ApiBadRequestException($"Bad Request status code was returned from the remote server {url}. " + requestContent, null);
+			}
+
+			if(response.StatusCode == HttpStatusCode.NotFound)
+			{
+				throw new ApiNotFoundException($"Method Not Allowed status code was returned from the remote server {url}. {requestContent}");
+			}
+
+			if(response.StatusCode == HttpStatusCode.MethodNotAllowed)
+			{
+				throw new SevereApiException(HttpStatusCode.MethodNotAllowed, $"Method Not Allowed status code was returned from the remote server {url}. {requestContent}");
+			}
+
+			if(response.StatusCode == HttpStatusCode.InternalServerError)
+			{
+				throw new SevereApiException(HttpStatusCode.InternalServerError, $"Internal server error {url}. {requestContent}");
+			}
+
+			if(!response.IsSuccessStatusCode)
+			{
+				throw new SevereApiException(response.StatusCode, $"Unexpected status code was returned from the remote server {url}. {requestContent}");
+			}
+		}
+
+		private T ParseResponse<T>(string json)
+		{
+			try
+			{
+				return JsonConvert.DeserializeObject<T>(json);
+			}
+			catch(Exception ex)
+			{
+				throw new Exception($"Api response parse error: {ex.Message}", ex);
+			}
+		}
+	}
+}
