@@ -21,7 +21,7 @@ namespace TalvaVio
 			Color EntryBackgroundColor = Color.FromRgba(238, 239, 241, 255);
 			Color EntryPlaceholderColor = Color.FromRgba(160, 160, 160, 255);
 			Color EntryTextColor = Color.FromRgba(91, 100, 122, 255);
-			ControlTemplate RadioButtonTemplate = new ControlTemplate();
+			ControlTemplate RadioButtonTemplate = CreateRadioButtonTemplate();
 
 			Resources.Add("ContentPadding", ContentPadding);
 			Resources.Add("ContentTopBottomPadding", ContentTopBottomPadding);
@@ -34,12 +34,6 @@ namespace TalvaVio
 			Resources.Add("EntryPlaceholderColor", EntryPlaceholderColor);
 			Resources.Add("EntryTextColor", EntryTextColor);
 
-			var radioButtonTemplateLoader = new RadioButtonTemplateLoader
-			{
-				parentValues = new object[] { RadioButtonTemplate, this },
-				root = this
-			};
-			((Xamarin.Forms.Internals.IDataTemplate)RadioButtonTemplate).LoadTemplate = radioButtonTemplateLoader.LoadDataTemplate;
 			Resources.Add("RadioButtonTemplate", RadioButtonTemplate);
 
 			Resources.Add(new Style(typeof(NavigationPage))

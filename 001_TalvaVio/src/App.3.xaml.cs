@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalvaVio
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class App : Application
     {
         /// <summary>

@@ -1,4 +1,3 @@
-using TalvaVio.Controls;
 using TalvaVio.Extensions;
 using TalvaVio.Interfaces;
 using TalvaVio.Models;

@@ -72,7 +72,7 @@ namespace TalvaVio
 
 		#region Question list
 
-		public async Task<GetQuestionListResponse> GetQuestions(SurveyType surveyType = SurveyType.Default)
+		public async Task<GetQuestionListResponse> GetQuestions(SurveyType surveyType = SurveyType.Regular)
 		{
 			return await Get<GetQuestionListResponse>($"questions?surveyType={surveyType}");
 		}
@@ -503,7 +503,7 @@ namespace TalvaVio
 					throw new ApiAuthenticationException(authError.TryGetErrorCode(), "Login Error");
 				}
 
-				throw new ApiBadRequestException($"Bad Request status code was returned from the remote server {url}. " + requestContent, null);
+				throw new ApiBadRequestException($"Bad Request status code was returned from the remote server {url}. " + requestContent, (Exception)null);
 			}
 
 			if(response.StatusCode == HttpStatusCode.NotFound)

@@ -24,7 +24,9 @@ namespace TalvaVioApi.Common.V1
         RegistrationComplete = 10,
         Finalized = 11,
         FinalizedWithoutReassessment = 12,
-        FinalizedNotProcessed = 13
+        FinalizedNotProcessed = 13,
+        PainAssessmentComplete = 14,
+        InCurrentTriaging = 15
         
         
     }

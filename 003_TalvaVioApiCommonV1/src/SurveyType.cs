@@ -5,6 +5,6 @@ namespace TalvaVioApi.Common.V1
         /// <summary>
         /// Regular is 0, the default, when no type is set.
         /// </summary>
-        Regular, ChestPain
+        Regular, ChestPain, InitialSurvey
     }
 }

@@ -4,7 +4,7 @@ using TalvaVio.Types;
 using System.Linq;
 using Xamarin.Forms;
 
-using Resources = TalvaVio.Resources.AppResources;
+using TalvaVio.Resources;
 
 namespace TalvaVio.CustomComponents
 {
@@ -39,23 +39,23 @@ namespace TalvaVio.CustomComponents
                 switch (ActiveSection)
                 {
                     case ProgressBarSection.HospitalSelection:
-                        return Resources.ProgressBarView_HospitalSelection;
+                        return AppResources.ProgressBarView_HospitalSelection;
                     case ProgressBarSection.Registration:
-                        return Resources.ProgressBarView_Registration;
+                        return AppResources.ProgressBarView_Registration;
                     case ProgressBarSection.Consent:
-                        return Resources.ProgressBarView_Consent;
+                        return AppResources.ProgressBarView_Consent;
                     case ProgressBarSection.Screening:
-                        return Resources.ProgressBarView_Screening;
+                        return AppResources.ProgressBarView_Screening;
                     case ProgressBarSection.Complaint:
-                        return Resources.ProgressBarView_Complaint;
+                        return AppResources.ProgressBarView_Complaint;
                     case ProgressBarSection.AdditionalInformation:
-                        return Resources.ProgressBarView_AdditionalInformation;
+                        return AppResources.ProgressBarView_AdditionalInformation;
                     case ProgressBarSection.MedicalHistory:
-                        return Resources.ProgressBarView_MedicalHistory;
+                        return AppResources.ProgressBarView_MedicalHistory;
                     case ProgressBarSection.Allergies:
-                        return Resources.ProgressBarView_Allergies;
+                        return AppResources.ProgressBarView_Allergies;
                     case ProgressBarSection.Medications:
-                        return Resources.ProgressBarView_Medications;
+                        return AppResources.ProgressBarView_Medications;
                     default:
                         return string.Empty;
                 }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using TalvaVio.DatabaseHelpers;
-using TalvaVio.Helpers;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;

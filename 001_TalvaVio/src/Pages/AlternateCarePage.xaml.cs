@@ -1,5 +1,3 @@
-using TalvaVio.DatabaseHelpers;
-using TalvaVio.Helpers;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;

@@ -1,7 +1,6 @@
 using TalvaVio.BindingConverters;
 using TalvaVio.CustomComponents;
 using TalvaVio.Extensions;
-using TalvaVio.Helpers;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Pages.TriagPages;
@@ -11,14 +10,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using TalvaVioApi.Common.V1;
-using FFImageLoading.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TalvaVio.Pages
 {
-    [XamlFilePath("Pages/TriagPages/ChronicIllnessDescPageV2.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChronicIllnessDescPageV2 : BasePage , System.ComponentModel.INotifyPropertyChanged
     {

@@ -3,7 +3,6 @@ using TalvaVio.Extensions;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
-using TalvaVio.Services.Interfaces;
 using TalvaVio.Types;
 using System;
 using System.ComponentModel;

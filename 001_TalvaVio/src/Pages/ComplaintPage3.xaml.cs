@@ -219,8 +219,8 @@ namespace TalvaVio.Pages
                     {
                         try
                         {
-                            var response = await Services.GetQuestions(SurveyType.Chestpain);
-                            await Navigation.PushAsync(new SurveyPage(_survey, SurveyType.Chestpain, response.Questions));
+                            var response = await Services.GetQuestions(SurveyType.ChestPain);
+                            await Navigation.PushAsync(new SurveyPage(_survey, SurveyType.ChestPain, response.Questions));
                             return;
                         }
                         catch (Exception ex)

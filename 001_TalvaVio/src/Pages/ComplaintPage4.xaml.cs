@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using TalvaVio.CustomComponents;
-using TalvaVio.Helpers;
-using TalvaVio.Helpers.Interfaces;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Types;

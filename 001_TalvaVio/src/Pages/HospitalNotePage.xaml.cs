@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace TalvaVio.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages/HospitalNotePage.xaml")]
     public partial class HospitalNotePage : BasePages.BasePage
     {
         Survey _survey;

@@ -1,7 +1,4 @@
 using TalvaVio.Extensions;
-using TalvaVio.FormParser;
-using TalvaVio.Helpers;
-using TalvaVio.Helpers.Button;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;

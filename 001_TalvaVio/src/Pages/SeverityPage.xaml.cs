@@ -3,7 +3,6 @@ using TalvaVio.Models.Ranges;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Pages.TriagPages;
 using TalvaVio.Resources;
-using TalvaVio.Services.Repositories;
 using TalvaVio.Types;
 using TalvaVio.Views;
 using System;
@@ -30,7 +29,8 @@ namespace TalvaVio.Pages
             severityView.VerticalOptions = LayoutOptions.FillAndExpand;
             Content = CreateGridWithProgressBarAndContent(
                 severityView,
-                ProgressBarSection.AdditionalInformation
+                ProgressBarSection.AdditionalInformation,
+                1
                 );
             
             response = new SurveyAnswer();

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using TalvaVio.Pages.BasePages;
-using TalvaVioApi.Common.DataModel;
 using Xamarin.Forms.Xaml;
 using TalvaVio.Pages.RegistrationPages;
 

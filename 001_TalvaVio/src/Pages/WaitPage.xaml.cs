@@ -5,7 +5,6 @@ using TalvaVio.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalvaVio.BindingConverters;
-using TalvaVio.Services;
 using TalvaVio.Pages.BasePages;
 
 namespace TalvaVio.Pages

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Forms.Xaml;
-using TalvaVio.MessageBus;
 using TalvaVio.Resources;
 
 namespace TalvaVio.Views

@@ -2,6 +2,7 @@ using TalvaVio.CustomComponents;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Views
 {
@@ -75,7 +76,7 @@ namespace TalvaVio.Views
 
             _radioView = new RadioView();
             _radioView.FacesImageVisible = true;
-            _radioView.Title = Resources.AppResources.SeverityView_HowMuchPainAreYouExperiencing;
+            _radioView.Title = AppResources.SeverityView_HowMuchPainAreYouExperiencing;
             _radioView.OnRadioButtonSelected += OnRadioButtonCheckedChange;
             _radioView.VerticalOptions = LayoutOptions.FillAndExpand;
             // Inserted at index 0 so the radio control sits above the description grid declared in

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using TalvaVio.Communication;
 using TalvaVio.CustomComponents;
-using TalvaVio.Enums;
 using TalvaVio.Interfaces;
 using TalvaVio.Types;
 using TalvaVio.Views;

@@ -2,7 +2,6 @@ using System;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
-using TalvaVio.Services;
 using TalvaVio.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,7 @@ using TalvaVio.Pages.BasePages;
 using TalvaVio.Pages.RegistrationPages;
 using TalvaVio.Views;
 using Xamarin.Forms.Xaml;
-using Resources = TalvaVio.Resources.AppResources;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.IntroPages
 {
@@ -16,8 +16,8 @@ namespace TalvaVio.Pages.IntroPages
         public AtEmergencyPage()
         {
             var binaryView = new BinaryView();
-            binaryView.QuestionText = Resources.AtEmergencyPage_AreYouAtYourLocalEmergencyDepartment;
-            binaryView.DescriptionText = Resources.AtEmergencyPage_AppCurrentlyOnlyAvailableInHospitalWaitingRoom;
+            binaryView.QuestionText = AppResources.AtEmergencyPage_AreYouAtYourLocalEmergencyDepartment;
+            binaryView.DescriptionText = AppResources.AtEmergencyPage_AppCurrentlyOnlyAvailableInHospitalWaitingRoom;
             binaryView.OnYesButtonClicked += YesButtonClickedEvent;
             binaryView.OnNoButtonClicked += NoButtonClickedEvent;
             Content = binaryView;

@@ -2,7 +2,7 @@ using System;
 using TalvaVio.Pages.BasePages;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
-using Resources = TalvaVio.Resources.AppResources;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.IntroPages
 {
@@ -26,8 +26,8 @@ namespace TalvaVio.Pages.IntroPages
             }
             catch (FeatureNotSupportedException)
             {
-                await DisplayAlert(Resources.Error, Resources.YouDeviceDoesntSupportOpeningPhoneDial,
-                    Resources.Ok);
+                await DisplayAlert(AppResources.Error, AppResources.YouDeviceDoesntSupportOpeningPhoneDial,
+                    AppResources.Ok);
             }
             catch (Exception)
             {

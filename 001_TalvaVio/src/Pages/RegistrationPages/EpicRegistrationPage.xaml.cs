@@ -10,6 +10,7 @@ using System.Web;
 using System.Net.Http;
 using System.Security.Cryptography;
 using Xamarin.Essentials;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.RegistrationPages
 {
@@ -23,7 +24,7 @@ namespace TalvaVio.Pages.RegistrationPages
 
             var epicRegistrationPage = new BinaryView()
             {
-                QuestionText = Resources.AppResources.EpicRegistrationPage_DoYouHaveEpicMyChartAccount,
+                QuestionText = AppResources.EpicRegistrationPage_DoYouHaveEpicMyChartAccount,
             };
             epicRegistrationPage.OnYesButtonClicked += YesButtonClickedEvent;
             epicRegistrationPage.OnNoButtonClicked += NoButtonClickedEvent;

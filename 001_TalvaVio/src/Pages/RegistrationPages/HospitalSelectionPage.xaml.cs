@@ -1,7 +1,6 @@
 using TalvaVio.BindingConverters;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
-using TalvaVio.Pages.LoginPages;
 using TalvaVio.Resources;
 using System;
 using System.Collections.ObjectModel;

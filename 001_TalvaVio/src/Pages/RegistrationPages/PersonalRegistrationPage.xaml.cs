@@ -869,17 +869,17 @@ namespace TalvaVio.Pages.RegistrationPages
                 {
                     await DisplayAlert(AppResources.Warning, AppResources.PersonalRegistrationPage_HealthCardCouldNotObtain, AppResources.Ok);
                 }
-                else if (statusCode == HealthCardValidationStatus.DemographicsNotMatch)
+                else if (statusCode == HealthCardValidationStatus.InvalidName)
                 {
                     IsValid = false;
                     OhipField.Error = AppResources.PersonalRegistrationPage_NameNotMatch;
                 }
-                else if (statusCode == HealthCardValidationStatus.BirthdayNotMatch)
+                else if (statusCode == HealthCardValidationStatus.InvalidBirthdate)
                 {
                     IsValid = false;
                     OhipField.Error = AppResources.PersonalRegistrationPage_BirthdateNotMatch;
                 }
-                else if (statusCode == HealthCardValidationStatus.Repeated)
+                else if (statusCode == HealthCardValidationStatus.Duplicate)
                 {
                     IsValid = false;
                     OhipField.Error = AppResources.PersonalRegistrationPage_HealthCardDuplicate;

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using TalvaVio.Pages.DashboardPages;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Views;
 using TalvaVio.Models;

@@ -6,6 +6,7 @@ using TalvaVio.Views;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -29,7 +30,7 @@ namespace TalvaVio.Pages.TriagPages
             this.survey = data;
 
             textboxView = new TextboxView();
-            textboxView.QuestionText = Resources.AppResources.DisabilityDescPage_PleaseEnterYourDisability;
+            textboxView.QuestionText = AppResources.DisabilityDescPage_PleaseEnterYourDisability;
             textboxView.OnNextButtonClicked += NextButtonClickedEvent;
             this.Content = textboxView;
 
@@ -39,7 +40,7 @@ namespace TalvaVio.Pages.TriagPages
             response.IsFollowUp = true;
             // Uses the same FollowUpTo as DisabilityPage, so both answers carry the same follow-up
             // label.
-            response.FollowUpTo = Resources.AppResources.SummaryPage_Disablilities;
+            response.FollowUpTo = AppResources.SummaryPage_Disablilities;
         }
 
         public async void NextButtonClickedEvent()

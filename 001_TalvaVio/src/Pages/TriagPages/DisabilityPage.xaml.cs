@@ -4,6 +4,7 @@ using TalvaVio.Views;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -21,7 +22,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             this.survey = data;
             var binaryView = new BinaryView();
-            binaryView.QuestionText = Resources.AppResources.DisabilityPage_DoYouSufferFromDisability;
+            binaryView.QuestionText = AppResources.DisabilityPage_DoYouSufferFromDisability;
             binaryView.OnYesButtonClicked += YesButtonClickedEvent;
             binaryView.OnNoButtonClicked += NoButtonClickedEvent;
             this.Content = binaryView;
@@ -31,12 +32,12 @@ namespace TalvaVio.Pages.TriagPages
             response.Question = "Disability";
             response.SurveyQuestionId = 13;
             response.IsFollowUp = true;
-            response.FollowUpTo = Resources.AppResources.SummaryPage_Disablilities;
+            response.FollowUpTo = AppResources.SummaryPage_Disablilities;
         }
 
         public async void YesButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.Yes;
+            response.AppUIAnswer = AppResources.Yes;
             // Answer holds the literal "true"/"false", while AppUIAnswer holds the localized label
             // shown to the user.
             response.Answer = "true";
@@ -49,7 +50,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void NoButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.No;
+            response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
             response.ModifierAnswerId = 20;
             survey.ReplaceSurveyAnswer(response);

@@ -6,6 +6,7 @@ using TalvaVio.Views;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -26,21 +27,21 @@ namespace TalvaVio.Pages.TriagPages
             this.survey = data;
 
             calenderView = new CalenderView();
-            calenderView.Question1Text = Resources.AppResources.ERDescPage_Why;
-            calenderView.Question2Text = Resources.AppResources.ERDescPage_When;
+            calenderView.Question1Text = AppResources.ERDescPage_Why;
+            calenderView.Question2Text = AppResources.ERDescPage_When;
             calenderView.OnNextButtonClicked += NextButtonClickedEvent;
             this.Content = calenderView;
 
             // Both answers share the same FollowUpTo, so they carry the same follow-up label.
             response1 = new SurveyAnswer();
             response1.IsFollowUp = true;
-            response1.FollowUpTo = Resources.AppResources.SummaryPage_ER;
+            response1.FollowUpTo = AppResources.SummaryPage_ER;
             response1.Question = "ERDesc Why";
             response1.SurveyQuestionId = 21;
 
             response2 = new SurveyAnswer();
             response2.IsFollowUp = true;
-            response2.FollowUpTo = Resources.AppResources.SummaryPage_ER;
+            response2.FollowUpTo = AppResources.SummaryPage_ER;
             response2.Question = "ERDesc When";
             response2.SurveyQuestionId = 22;
         }

@@ -5,6 +5,7 @@ using TalvaVio.Views;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -23,7 +24,7 @@ namespace TalvaVio.Pages.TriagPages
             this.survey = data;
 
             var choiceView = new ChoiceView();
-            choiceView.QuestionText = Resources.AppResources.ERPage_HaveYouBeenToTheErInTheLastWeek;
+            choiceView.QuestionText = AppResources.ERPage_HaveYouBeenToTheErInTheLastWeek;
             choiceView.OnYesButtonClicked += YesButtonClickedEvent;
             choiceView.OnNoButtonClicked += NoButtonClickedEvent;
             choiceView.OnUnkownButtonClicked += UnkownButtonClickedEvent;
@@ -38,7 +39,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void YesButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.Yes;
+            response.AppUIAnswer = AppResources.Yes;
             response.Answer = "true";
             response.ModifierAnswerId = 20;
             survey.ReplaceSurveyAnswer(response);
@@ -48,7 +49,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void NoButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.No;
+            response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
             response.ModifierAnswerId = 20;
             survey.ReplaceSurveyAnswer(response);
@@ -58,7 +59,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void UnkownButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.Unknown;
+            response.AppUIAnswer = AppResources.Unknown;
             // Answer holds the literal "Unknown" rather than "true"/"false".
             response.Answer = "Unknown";
             response.ModifierAnswerId = 20;

@@ -5,6 +5,7 @@ using TalvaVio.Views;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -23,7 +24,7 @@ namespace TalvaVio.Pages.TriagPages
             this.survey = data;
 
             var choiceView = new ChoiceView();
-            choiceView.QuestionText = Resources.AppResources.FeverPage_DoYouHaveFever;
+            choiceView.QuestionText = AppResources.FeverPage_DoYouHaveFever;
             choiceView.OnYesButtonClicked += YesButtonClickedEvent;
             choiceView.OnNoButtonClicked += NoButtonClickedEvent;
             choiceView.OnUnkownButtonClicked += UnkownButtonClickedEvent;
@@ -35,13 +36,13 @@ namespace TalvaVio.Pages.TriagPages
             response.Question = "Fever";
             response.IsFollowUp = true;
             response.SurveyQuestionId = 9;
-            response.FollowUpTo = Resources.AppResources.SummaryPage_Fever;
+            response.FollowUpTo = AppResources.SummaryPage_Fever;
         }
 
         public async void YesButtonClickedEvent()
         {
             // AppUIAnswer uses fever-specific labels, not the generic Yes/No resources.
-            response.AppUIAnswer = Resources.AppResources.FeverPage_Fever;
+            response.AppUIAnswer = AppResources.FeverPage_Fever;
             // Answer holds "Yes"/"No"/"Unknown" here, unlike the "true"/"false" used on the ER and
             // disability pages.
             response.Answer = "Yes";
@@ -53,7 +54,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void NoButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.FeverPage_NoFever;
+            response.AppUIAnswer = AppResources.FeverPage_NoFever;
             response.Answer = "No";
             response.ModifierAnswerId = 20;
             survey.ReplaceSurveyAnswer(response);

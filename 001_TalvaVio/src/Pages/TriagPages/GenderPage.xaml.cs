@@ -6,6 +6,7 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -25,8 +26,8 @@ namespace TalvaVio.Pages.TriagPages
 
             var choiceView = new ChoiceView();
 
-            choiceView.YesButtonText = Resources.AppResources.Male;
-            choiceView.NoButtonText = Resources.AppResources.Female;
+            choiceView.YesButtonText = AppResources.Male;
+            choiceView.NoButtonText = AppResources.Female;
             choiceView.YesButtonImage = "male_icon.png";
             choiceView.NoButtonImage = "female_icon.png";
             choiceView.OnYesButtonClicked += YesButtonClickedEvent;
@@ -38,13 +39,13 @@ namespace TalvaVio.Pages.TriagPages
             // the else branch.
             if (bool.TryParse(survey.HospitalConfig?.FirstOrDefault(x => x.Key == "GenderVisible")?.Value, out bool isBirthGenderQuestion) && isBirthGenderQuestion)
             {
-                choiceView.QuestionText = Resources.AppResources.GenderPage_SelectYourSex;
+                choiceView.QuestionText = AppResources.GenderPage_SelectYourSex;
             }
             else
             {
                 // The wording chosen here must match the routing in both button handlers, which
                 // repeat the same config check.
-                choiceView.QuestionText = Resources.AppResources.GenderPage_SelectYourSexAssignedAtBirth; //Birth gender
+                choiceView.QuestionText = AppResources.GenderPage_SelectYourSexAssignedAtBirth; //Birth gender
             }
 
             // Progress bar step 4 of AdditionalInformation, which comes just before FeverPage at
@@ -59,7 +60,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void YesButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.Male;
+            response.AppUIAnswer = AppResources.Male;
             response.Answer = "Male";
             response.ModifierAnswerId = 20;
             // Besides saving the survey answer, this sets Visitor.Gender in lowercase, while
@@ -83,7 +84,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void NoButtonClickedEvent()
         {
-            response.AppUIAnswer = Resources.AppResources.Female;
+            response.AppUIAnswer = AppResources.Female;
             response.Answer = "Female";
             response.ModifierAnswerId = 20;
             survey.Visitor.Gender = "female";

@@ -137,15 +137,15 @@ namespace TalvaVio.Pages.TriagPages
                 questionStack.Children.Add(humanBodyView);
                 _subQuestionsViews.Add(humanBodyView);
             }
-            else if (question.AnswerType == AnswerType.Text || question.AnswerType == AnswerType.Number)
+            else if (question.AnswerType == AnswerType.Text || question.AnswerType == AnswerType.Integer)
                 CreateEntryView(questionStack, question);
-            else if (question.AnswerType == AnswerType.YesNo)
+            else if (question.AnswerType == AnswerType.Bit)
                 CreateYesNoView(questionStack, question);
-            else if (question.AnswerType == AnswerType.Date)
+            else if (question.AnswerType == AnswerType.Datetime)
                 CreateDateTimePickerView(questionStack, question);
-            else if (question.AnswerType == AnswerType.Duration || question.AnswerType == AnswerType.DurationHour || question.AnswerType == AnswerType.DurationSecond)
+            else if (question.AnswerType == AnswerType.DurationYMD || question.AnswerType == AnswerType.DurationYMDHM || question.AnswerType == AnswerType.DurationYMDHMS)
                 CreateDurationView(questionStack, question);
-            else if (question.AnswerType == AnswerType.MultipleChoice)
+            else if (question.AnswerType == AnswerType.Choice)
             {
                 // These three answer types use radio buttons, so only one option can be picked,
                 // while other multiple-choice questions use checkboxes.
@@ -258,12 +258,12 @@ namespace TalvaVio.Pages.TriagPages
             CreateDurationEntryView(layout, $"{question.Id}_Months", TalvaVio.Resources.AppResources.Months);
             CreateDurationEntryView(layout, $"{question.Id}_Days", TalvaVio.Resources.AppResources.Days);
 
-            if (question.AnswerType == AnswerType.DurationHour || question.AnswerType == AnswerType.DurationSecond)
+            if (question.AnswerType == AnswerType.DurationYMDHM || question.AnswerType == AnswerType.DurationYMDHMS)
             {
                 CreateDurationEntryView(layout, $"{question.Id}_Hours", TalvaVio.Resources.AppResources.Hours);
                 CreateDurationEntryView(layout, $"{question.Id}_Minutes", TalvaVio.Resources.AppResources.Minutes);
 
-                if (question.AnswerType == AnswerType.DurationSecond)
+                if (question.AnswerType == AnswerType.DurationYMDHMS)
                 {
                     CreateDurationEntryView(layout, $"{question.Id}_Seconds", TalvaVio.Resources.AppResources.Seconds);
                 }
@@ -300,7 +300,7 @@ namespace TalvaVio.Pages.TriagPages
             {
                 StyleId = question.Id.ToString()
             };
-            if (question.AnswerType == AnswerType.Number)
+            if (question.AnswerType == AnswerType.Integer)
                 entry.Keyboard = Keyboard.Numeric;
             entry.TextChanged += OnEntryTextChanged;
             container.Children.Add(entry);
@@ -479,7 +479,7 @@ namespace TalvaVio.Pages.TriagPages
             if (!String.IsNullOrWhiteSpace(entryDays.Text))
                 answer += entryDays.Text + "D";
 
-            if (question.AnswerType == AnswerType.DurationHour || question.AnswerType == AnswerType.DurationSecond)
+            if (question.AnswerType == AnswerType.DurationYMDHM || question.AnswerType == AnswerType.DurationYMDHMS)
             {
                 Entry entryHours = GetEntryByStyleId($"{surveyQuestionId}_Hours");
                 Entry entryMinutes = GetEntryByStyleId($"{surveyQuestionId}_Minutes");
@@ -492,7 +492,7 @@ namespace TalvaVio.Pages.TriagPages
                 if (!String.IsNullOrWhiteSpace(entryMinutes.Text))
                     timeString += entryMinutes.Text + "M";
 
-                if (question.AnswerType == AnswerType.DurationSecond)
+                if (question.AnswerType == AnswerType.DurationYMDHMS)
                 {
                     Entry entrySeconds = GetEntryByStyleId($"{surveyQuestionId}_Seconds");
 
@@ -761,12 +761,12 @@ namespace TalvaVio.Pages.TriagPages
                         HumanBodyView humanBodyView = (HumanBodyView)questionStack.Children[1];
                         OnHumanBodyViewSelectedValueChanged(humanBodyView, EventArgs.Empty);
                     }
-                    else if (question.AnswerType == AnswerType.Text || question.AnswerType == AnswerType.Number)
+                    else if (question.AnswerType == AnswerType.Text || question.AnswerType == AnswerType.Integer)
                     {
                         Entry entry = (Entry)questionStack.Children[1];
                         OnEntryTextChanged(entry, new TextChangedEventArgs(String.Empty, entry.Text));
                     }
-                    else if (question.AnswerType == AnswerType.YesNo)
+                    else if (question.AnswerType == AnswerType.Bit)
                     {
                         StackLayout yooptionsStack = (StackLayout)questionStack.Children[1];
 
@@ -784,7 +784,7 @@ namespace TalvaVio.Pages.TriagPages
                             }
                         }
                     }
-                    else if (question.AnswerType == AnswerType.Date)
+                    else if (question.AnswerType == AnswerType.Datetime)
                     {
                         StackLayout stackLayout = (StackLayout)questionStack.Children[1];
                         DatePicker datePicker = (DatePicker)stackLayout.Children[0];
@@ -792,7 +792,7 @@ namespace TalvaVio.Pages.TriagPages
                         // NewDate.
                         OnDatePickerDateSelected(datePicker, new DateChangedEventArgs(datePicker.MinimumDate, datePicker.Date), false);
                     }
-                    else if (question.AnswerType == AnswerType.Duration || question.AnswerType == AnswerType.DurationHour || question.AnswerType == AnswerType.DurationSecond)
+                    else if (question.AnswerType == AnswerType.DurationYMD || question.AnswerType == AnswerType.DurationYMDHM || question.AnswerType == AnswerType.DurationYMDHMS)
                     {
                         FlexLayout flexLayout = (FlexLayout)questionStack.Children[1];
                         // Any one entry is enough, since the handler reads every unit of the
@@ -800,7 +800,7 @@ namespace TalvaVio.Pages.TriagPages
                         Entry entry = (Entry)((StackLayout)flexLayout.Children[0]).Children[0];
                         OnDurationEntryTextChanged(entry, new TextChangedEventArgs(String.Empty, entry.Text));
                     }
-                    else if (question.AnswerType == AnswerType.MultipleChoice)
+                    else if (question.AnswerType == AnswerType.Choice)
                     {
                         if (question.AnswerTypeId == ChestPainTypeAnswerTypeId || question.AnswerTypeId == ChestPainLocationAnswerTypeId || question.AnswerTypeId == ChestPainMedicalHistoryAnswerTypeId)
                         {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Collections.Generic;
 using TalvaVio.Types;
 using System.Threading.Tasks;
-using TalvaVio.Business.Survey;
 using TalvaVioApi.Common.V1;
 
 namespace TalvaVio.Pages.TriagPages
@@ -139,7 +138,7 @@ namespace TalvaVio.Pages.TriagPages
                     // A question belongs to a category when its Description equals the localized
                     // category text. A question whose Description matches no category text, or
                     // that is not YesNo, never appears on the page.
-                    if (ScreeningQuestions.Questions[i].Description == Category && ScreeningQuestions.Questions[i].AnswerType == TalvaVioApi.Common.V1.AnswerType.YesNo)
+                    if (ScreeningQuestions.Questions[i].Description == Category && ScreeningQuestions.Questions[i].AnswerType == TalvaVioApi.Common.V1.AnswerType.Bit)
                     {
                         // Each answer is added in the same loop pass as its radio pair, which
                         // keeps the two lists index-aligned.

@@ -1,0 +1,8 @@
+namespace TalvaVio.Interfaces
+{
+    public interface IPage
+    {
+        void Start();
+        void Stop();
+    }
+}

@@ -1,0 +1,7 @@
+namespace TalvaVio.Types
+{
+    public enum ProgressBarPage
+    {
+        Page1 = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace TalvaVio.Types
+{
+    public enum Size
+    {
+        SMALL,
+        MEDIUM
+    }
+}
