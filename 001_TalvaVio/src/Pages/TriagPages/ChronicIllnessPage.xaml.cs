@@ -75,6 +75,7 @@ namespace TalvaVio.Pages.TriagPages
             response.Answer = "false";
             response.ModifierAnswerId = (int)AvailableModifier.None;
 
+            this.survey.ReplaceSurveyAnswer(response);
             await this.Navigation.PushAsync(new AllergyPage(this.survey));
         }
 

@@ -197,7 +197,7 @@ namespace TalvaVio.Pages.TriagPages
         /// <summary>
         /// Layout is [yes stack, no button]; the yes stack holds the Yes button at 0 and then its
         /// follow-ups, so they appear under Yes. The reload code reads Children[0].Children[0] and
-        /// Children[2], so this shape must stay.
+        /// Children[1], so this shape must stay.
         /// </summary>
         private void CreateYesNoView(Layout<View> container, QuestionModel question)
         {
@@ -777,7 +777,7 @@ namespace TalvaVio.Pages.TriagPages
                         }
                         else
                         {
-                            CustomRadioButton noCheckbox = (CustomRadioButton)yooptionsStack.Children[2];
+                            CustomRadioButton noCheckbox = (CustomRadioButton)yooptionsStack.Children[1];
                             if (noCheckbox.IsChecked)
                             {
                                 OnRadioButtonCheckedChanged(noCheckbox, new CheckedChangedEventArgs(noCheckbox.IsChecked));
