@@ -55,7 +55,7 @@ namespace TalvaVio.Tests
     /// <summary>
     /// The stand-in API server, started from its build output on a free port of this machine.
     /// </summary>
-    public sealed class ApiServer : IDisposable
+    public class ApiServer : IDisposable
     {
         readonly Process _process;
 
