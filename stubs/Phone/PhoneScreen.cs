@@ -19,7 +19,7 @@ namespace Phone
 {
     public class PhoneScreen
     {
-        const string Commands = "tap N, type N text, check N, pick N i, answer text, back, wait MS, quit";
+        const string Commands = "tap N, type N text, submit N, check N, pick N i, answer text, back, wait MS, quit";
 
         static readonly object dialogOwner = new object();
 
@@ -172,6 +172,9 @@ namespace Phone
                     string[] typed = rest.Split(' ', 2);
                     Type(TargetAt(typed[0]).Element, typed.Length > 1 ? typed[1] : "");
                     break;
+                case "submit":
+                    Submit(TargetAt(rest).Element);
+                    break;
                 case "check":
                     Check(TargetAt(rest).Element);
                     break;
@@ -308,6 +311,22 @@ namespace Phone
                     break;
                 default:
                     throw new CommandException("it is not a text field");
+            }
+        }
+
+        // The keyboard's enter or search key on a text field.
+        void Submit(Element element)
+        {
+            switch (element)
+            {
+                case Entry entry:
+                    ((IEntryController)entry).SendCompleted();
+                    break;
+                case SearchBar searchBar:
+                    ((ISearchBarController)searchBar).OnSearchButtonPressed();
+                    break;
+                default:
+                    throw new CommandException("it is not an entry or a search bar");
             }
         }
 
