@@ -258,35 +258,16 @@ namespace TalvaVio.Tests
         }
 
         [Fact]
-        public void MaleWithoutGenderVisibleGoesStraightToFever()
-        {
-            var run = new AppRun(_server.Url);
-            ToComplaintPage(run, LeslieValley, Person.John);
-            ToSeverity(run);
-            run.Tap("radio \"0\"");
-            run.Tap("#next_button");
-
-            WaitForPage(run, "GenderPage");
-            run.Tap("#yes_button");
-
-            WaitForPage(run, "FeverPage");
-            Assert.Equal("Male", Answer(3).Answer);
-            Assert.Equal("male", Survey().Visitor.Gender);
-            Assert.Null(Answer(4));
-        }
-
-        [Fact]
         public void TriageYesNoQuestionsStoreTheirAnswers()
         {
             var run = new AppRun(_server.Url);
             ToComplaintPage(run, LeslieValley, Person.Raj);
-            ToSeverity(run);
-            run.Tap("radio \"0\"");
-            run.Tap("#next_button");
-            WaitForPage(run, "GenderPage");
-            run.Tap("#yes_button");
+            ToFever(run);
 
-            WaitForPage(run, "FeverPage");
+            // Without GenderVisible, Male goes straight to the fever question.
+            Assert.Equal("Male", Answer(3).Answer);
+            Assert.Equal("male", Survey().Visitor.Gender);
+            Assert.Null(Answer(4));
             run.Tap("#no_button");
             WaitForPage(run, "ChronicIllnessPage");
             run.Tap("#yes_button");
@@ -311,12 +292,7 @@ namespace TalvaVio.Tests
         {
             var run = new AppRun(_server.Url);
             ToComplaintPage(run, LeslieValley, Person.Raj);
-            ToSeverity(run);
-            run.Tap("radio \"0\"");
-            run.Tap("#next_button");
-            WaitForPage(run, "GenderPage");
-            run.Tap("#yes_button");
-            WaitForPage(run, "FeverPage");
+            ToFever(run);
             run.Tap("#yes_button");
             WaitForPage(run, "ChronicIllnessPage");
             run.Tap("#yes_button");
@@ -401,6 +377,18 @@ namespace TalvaVio.Tests
         /// <summary>From the complaint page to the notes page (see <see cref="ToSummary"/>).</summary>
         public static void ToNotes(AppRun run)
         {
+            ToFever(run);
+            foreach (string page in new[] { "FeverPage", "ChronicIllnessPage", "AllergyPage", "MedicationPage" })
+            {
+                WaitForPage(run, page);
+                run.Tap("#no_button");
+            }
+            WaitForPage(run, "HospitalNotePage");
+        }
+
+        /// <summary>From the complaint page to the fever question: "cough", pain 0, male, no gender identity.</summary>
+        public static void ToFever(AppRun run)
+        {
             ToSeverity(run);
             run.Tap("radio \"0\"");
             run.Tap("#next_button");
@@ -409,12 +397,7 @@ namespace TalvaVio.Tests
             WaitUntil(run, screen => !Page(run).StartsWith("=== page: GenderPage "));
             if (Page(run).StartsWith("=== page: IDGenderQuestionPage "))
                 run.Tap("#no_button");
-            foreach (string page in new[] { "FeverPage", "ChronicIllnessPage", "AllergyPage", "MedicationPage" })
-            {
-                WaitForPage(run, page);
-                run.Tap("#no_button");
-            }
-            WaitForPage(run, "HospitalNotePage");
+            WaitForPage(run, "FeverPage");
         }
 
         /// <summary>From the complaint page to the pain page: "cough", its category, its reason (no follow-ups).</summary>
