@@ -4,18 +4,19 @@ using TalvaVio.Interfaces;
 namespace TalvaVio.Droid
 {
     /// <summary>
-    /// Keeps the screen on while enabled; on the stand-in phone the screen says so.
+    /// Sleep mode: while it is disabled the screen is kept on; on the stand-in phone the screen
+    /// says so.
     /// </summary>
     public class SleepModeService : ISleepModeService
     {
         public void Enable()
         {
-            Console.WriteLine("!!! screen: kept awake");
+            Console.WriteLine("!!! screen: may sleep again");
         }
 
         public void Disable()
         {
-            Console.WriteLine("!!! screen: may sleep again");
+            Console.WriteLine("!!! screen: kept awake");
         }
     }
 }
