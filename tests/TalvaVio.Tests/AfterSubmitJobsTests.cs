@@ -263,13 +263,8 @@ namespace TalvaVio.Tests
             Tick(run, "Sweating");
             run.Tap("#next_button");
             WaitForPage(run, "SeverityPage");
-            run.Tap("radio \"0\"");
+            FromSeverityToNotes(run);
             run.Tap("#next_button");
-            Answer(run, "GenderPage", "#yes_button");
-            Answer(run, "IDGenderQuestionPage", "#no_button");
-            foreach (string page in new[] { "FeverPage", "ChronicIllnessPage", "AllergyPage", "MedicationPage" })
-                Answer(run, page, "#no_button");
-            Answer(run, "HospitalNotePage", "#next_button");
             WaitForPage(run, "SummaryPage");
         }
 

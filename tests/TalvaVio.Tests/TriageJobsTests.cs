@@ -367,7 +367,7 @@ namespace TalvaVio.Tests
         /// follow-up questions), pain 0, male (no gender identity), then No to every question and
         /// no notes.
         /// </summary>
-        public static void ToSummary(AppRun run)
+        internal static void ToSummary(AppRun run)
         {
             ToNotes(run);
             run.Tap("#next_button");
@@ -375,9 +375,16 @@ namespace TalvaVio.Tests
         }
 
         /// <summary>From the complaint page to the notes page (see <see cref="ToSummary"/>).</summary>
-        public static void ToNotes(AppRun run)
+        internal static void ToNotes(AppRun run)
         {
-            ToFever(run);
+            ToSeverity(run);
+            FromSeverityToNotes(run);
+        }
+
+        /// <summary>From the pain page to the notes page: pain 0, male, no gender identity, No to every question.</summary>
+        internal static void FromSeverityToNotes(AppRun run)
+        {
+            FromSeverityToFever(run);
             foreach (string page in new[] { "FeverPage", "ChronicIllnessPage", "AllergyPage", "MedicationPage" })
             {
                 WaitForPage(run, page);
@@ -387,9 +394,14 @@ namespace TalvaVio.Tests
         }
 
         /// <summary>From the complaint page to the fever question: "cough", pain 0, male, no gender identity.</summary>
-        public static void ToFever(AppRun run)
+        internal static void ToFever(AppRun run)
         {
             ToSeverity(run);
+            FromSeverityToFever(run);
+        }
+
+        static void FromSeverityToFever(AppRun run)
+        {
             run.Tap("radio \"0\"");
             run.Tap("#next_button");
             WaitForPage(run, "GenderPage");
@@ -401,14 +413,14 @@ namespace TalvaVio.Tests
         }
 
         /// <summary>From the complaint page to the pain page: "cough", its category, its reason (no follow-ups).</summary>
-        public static void ToSeverity(AppRun run)
+        internal static void ToSeverity(AppRun run)
         {
             Complaint(run, "cough", "Cough or cold", "Cough");
             WaitForPage(run, "SeverityPage");
         }
 
         /// <summary>Types the reason for the visit, ticks the category and the reasons, and taps Next on each page.</summary>
-        public static void Complaint(AppRun run, string text, string category, params string[] reasons)
+        internal static void Complaint(AppRun run, string text, string category, params string[] reasons)
         {
             WaitForPage(run, "ComplaintPage1");
             run.Type("#complaint_search", text);
@@ -426,31 +438,31 @@ namespace TalvaVio.Tests
         }
 
         /// <summary>Taps the check box printed just before the label.</summary>
-        public static void Tick(AppRun run, string label)
+        internal static void Tick(AppRun run, string label)
         {
             run.Do($"tap {run.Number($"label \"{label}\"") - 1}");
         }
 
         /// <summary>A follow-up on the complaint page: the Yes and No radios come 3 and 4 lines after the question.</summary>
-        public static void FollowUp(AppRun run, string question, bool yes, int skip = 0)
+        internal static void FollowUp(AppRun run, string question, bool yes, int skip = 0)
         {
             run.Do($"tap {run.Number(question, skip) + (yes ? 3 : 4)}");
         }
 
         /// <summary>Taps the first element after the anchor whose line holds the text.</summary>
-        public static void TapAfter(AppRun run, string anchor, string text)
+        internal static void TapAfter(AppRun run, string anchor, string text)
         {
             run.Do($"tap {NumberAfter(run, anchor, text)}");
         }
 
         /// <summary>Types into the first element after the anchor whose line holds the text.</summary>
-        public static void TypeAfter(AppRun run, string anchor, string text, string value)
+        internal static void TypeAfter(AppRun run, string anchor, string text, string value)
         {
             run.Do($"type {NumberAfter(run, anchor, text)} {value}");
         }
 
         /// <summary>The number of the first element after the anchor whose line holds the text.</summary>
-        public static int NumberAfter(AppRun run, string anchor, string text)
+        internal static int NumberAfter(AppRun run, string anchor, string text)
         {
             int start = run.Number(anchor);
             var match = run.Screen.Split('\n')
@@ -461,13 +473,13 @@ namespace TalvaVio.Tests
             return int.Parse(match.Groups[1].Value);
         }
 
-        public static Survey Survey()
+        internal static Survey Survey()
         {
             return ((App)Application.Current).Survey;
         }
 
         /// <summary>The stored answer to the question, or null.</summary>
-        public static SurveyAnswer Answer(int questionId)
+        internal static SurveyAnswer Answer(int questionId)
         {
             return Survey().SurveyAnswers.SingleOrDefault(a => a.SurveyQuestionId == questionId);
         }
