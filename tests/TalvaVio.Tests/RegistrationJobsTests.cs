@@ -289,12 +289,20 @@ namespace TalvaVio.Tests
         }
 
         [Fact]
-        public void OptionalEmergencyContactCanBeLeftEmpty()
+        public void CardCheckSendsTheNamesOnTheScreenAndOptionalEmergencyContactCanBeLeftEmpty()
         {
             var run = new AppRun(_server.Url);
             ToHospitalSelection(run);
             SelectHospital(run, Bayview);
             WaitForPage(run, "PersonalRegistrationPage");
+
+            // Bayview's first step holds the names and the card: a wrong last name fails the
+            // first Next, and once it is corrected a single Next goes on.
+            var raj = Person.Raj;
+            raj.LastName = "Patil";
+            FillStep(run, raj);
+            run.Tap("#next_button");
+            WaitUntil(run, screen => screen.Contains("The name does not match this health card."));
             FillStep(run, Person.Raj);
             NextStep(run);
             run.Type("placeholder=\"(555) 555-5555\"", Person.Raj.Phone);

@@ -931,8 +931,19 @@ namespace TalvaVio.Pages.RegistrationPages
             {
                 SetIndicator(true);
 
-                await ValidateFieldsAsync();
+                try
+                {
+                    // This step's entries go to the visitor first, so the health card check sends
+                    // the ones now on the screen. The fields are validated even when this throws
+                    // (a birth date after today), so their errors still show.
+                    FillVisitor();
+                }
+                finally
+                {
+                    await ValidateFieldsAsync();
+                }
 
+                // Filled again because validation joins the postal code entries into their field.
                 // The visitor is filled before IsValid is checked, so entries are kept on the
                 // survey even when the page stays open with errors.
                 FillVisitor();
