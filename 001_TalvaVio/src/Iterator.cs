@@ -100,11 +100,11 @@ namespace TalvaVio
         /// either at the start or at the end of an interval until
         ///  the iteration is stopped.
         /// </summary>
-        private async Task InvokeAndWaitAsync()
+        private async Task InvokeAndWaitAsync(CancellationToken token)
         {
-            // Only a cancelled or failed wait, or a cleared token source, ends the loop. An
-            // exception from the action or function also ends it, and nothing observes that
-            // exception.
+            // Only a cancelled or failed wait ends the loop. The token is the one of the Start
+            // that began this loop, so after Stop and a new Start the old loop still ends. An
+            // exception from the action or function is logged and the loop goes on.
             while (true)
             {
                 // With After false the wait comes first, so the first call happens one Interval
@@ -113,44 +113,50 @@ namespace TalvaVio
                 {
                     try
                     {
-                        // Stop sets the source to null, which ends the loop here.
-                        if (_cancellationTokenSource == null)
+                        // Stop cancels the token, which ends the loop here.
+                        if (token.IsCancellationRequested)
                         {
                             break;
                         }
 
-                        await Task.Delay(Interval, _cancellationTokenSource.Token).ConfigureAwait(false);
+                        await Task.Delay(Interval, token).ConfigureAwait(false);
                     }
                     catch
                     {
-                        // Stop's Cancel makes the delay throw, and its Dispose can make the Token
-                        // read throw. Both end the loop.
+                        // Stop's Cancel makes the delay throw, which ends the loop.
                         break;
                     }
                 }
 
-                // The action wins if both were set.
-                if (_action != null)
+                try
                 {
-                    _action();
+                    // The action wins if both were set.
+                    if (_action != null)
+                    {
+                        _action();
+                    }
+                    else if (_function != null)
+                    {
+                        // The next wait starts only after the function completes. With an
+                        // Interval of 5 s and a run of 2 s, calls are 7 s apart.
+                        await _function().ConfigureAwait(false);
+                    }
                 }
-                else if (_function != null)
+                catch (Exception ex)
                 {
-                    // The next wait starts only after the function completes. With an Interval of
-                    // 5 s and a run of 2 s, calls are 7 s apart.
-                    await _function().ConfigureAwait(false);
+                    LogService.Log(ex, nameof(InvokeAndWaitAsync));
                 }
 
                 if (After)
                 {
                     try
                     {
-                        if (_cancellationTokenSource == null)
+                        if (token.IsCancellationRequested)
                         {
                             break;
                         }
 
-                        await Task.Delay(Interval, _cancellationTokenSource.Token).ConfigureAwait(false);
+                        await Task.Delay(Interval, token).ConfigureAwait(false);
                     }
                     catch
                     {
@@ -198,6 +204,7 @@ namespace TalvaVio
                 return;
             }
 
+            CancellationToken token;
             _semaphore.Wait();
             try
             {
@@ -207,6 +214,7 @@ namespace TalvaVio
                 }
 
                 _cancellationTokenSource = new CancellationTokenSource();
+                token = _cancellationTokenSource.Token;
             }
             finally
             {
@@ -215,7 +223,7 @@ namespace TalvaVio
 
             // The task is not awaited. The loop and the action run on a thread-pool thread, not on
             // the UI thread.
-            Task.Run(InvokeAndWaitAsync);
+            Task.Run(() => InvokeAndWaitAsync(token));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Resources;
 using System.Text.RegularExpressions;
+using System.Threading;
 using TalvaVio.BindingConverters;
 using TalvaVio.Extensions;
 using Xunit;
@@ -10,7 +11,8 @@ namespace TalvaVio.Tests
 {
     /// <summary>
     /// Registration field checks (J7), the special-character filter used on every free-text
-    /// input (J7, J10, J16) and the converters bound in XAML.
+    /// input (J7, J10, J16), the converters bound in XAML and the iterator behind the status poll
+    /// and the countdown.
     /// </summary>
     public class RulesTests
     {
@@ -148,6 +150,60 @@ namespace TalvaVio.Tests
 
             Assert.Equal(expected, converter.Convert(90, typeof(string), null, CultureInfo.InvariantCulture));
             Assert.Equal(expected, converter.Convert(TimeSpan.FromMinutes(90), typeof(string), null, CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void Iterator_StopAndStartWhileTheActionRuns_LeavesOneLoop()
+        {
+            var firstCallRuns = new ManualResetEventSlim();
+            var releaseFirstCall = new ManualResetEventSlim();
+            int calls = 0, running = 0, mostAtOnce = 0;
+            bool firstCallDone = false;
+            var iterator = new Iterator(() =>
+            {
+                int now = Interlocked.Increment(ref running);
+                if (Interlocked.Increment(ref calls) == 1)
+                {
+                    firstCallRuns.Set();
+                    releaseFirstCall.Wait();
+                    firstCallDone = true;
+                }
+                else if (firstCallDone)
+                {
+                    mostAtOnce = Math.Max(mostAtOnce, now);
+                    Thread.Sleep(30);
+                }
+                Interlocked.Decrement(ref running);
+            }, TimeSpan.FromMilliseconds(1));
+
+            iterator.Start();
+            firstCallRuns.Wait();
+            iterator.Stop();
+            iterator.Start();
+            releaseFirstCall.Set();
+            Thread.Sleep(500);
+            iterator.Stop();
+
+            Assert.True(calls > 3);
+            Assert.Equal(1, mostAtOnce);
+        }
+
+        [Fact]
+        public void Iterator_GoesOnAfterTheActionThrows()
+        {
+            int calls = 0;
+            var iterator = new Iterator(() =>
+            {
+                if (Interlocked.Increment(ref calls) == 1)
+                    throw new InvalidOperationException("first call");
+            }, TimeSpan.FromMilliseconds(10));
+
+            iterator.Start();
+            Thread.Sleep(300);
+
+            Assert.True(iterator.IsRunning);
+            Assert.True(calls > 1);
+            iterator.Stop();
         }
     }
 }
