@@ -514,6 +514,19 @@ namespace TalvaVio.Tests
             Assert.DoesNotContain($"label \"{pick}\"", run.Screen);
             Assert.Contains("(dimmed) #next_button", run.Screen);
 
+            // Undone while a search hides its row (and its check box is gone): removed all the same.
+            run.Tap($"tap \"{pick}\"");
+            run.Answer("OK");
+            run.Type("search bar", "zzz");
+            run.Do($"submit {run.Number("search bar")}");
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            run.Do($"tap {run.Number($"label \"{pick}\"") + 1}");
+            Assert.Matches(@"!!! dialog: ALERT """": The \w+ was removed\.", run.Screen);
+            run.Answer("OK");
+            Assert.DoesNotContain($"label \"{pick}\"", run.Screen);
+            run.Type("search bar", "");
+
             run.Tap(link);
             Assert.Contains("!!! dialog: PROMPT", run.Screen);
             run.Answer(";;");

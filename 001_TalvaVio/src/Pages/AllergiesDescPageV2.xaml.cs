@@ -164,12 +164,13 @@ namespace TalvaVio.Pages
 
         public async void OnUndoButtonClickedEvent(object sender, EventArgs e)
         {
-            // The minus button carries its item as CommandParameter. For list items, clearing
-            // IsConditionSelected unticks the bound CheckBox, whose handler does the removal. Id
-            // 233 is the typed entry, which has no CheckBox, so it is removed here directly.
+            // The minus button carries its item as CommandParameter. For items shown in the list,
+            // clearing IsConditionSelected unticks the bound CheckBox, whose handler does the
+            // removal. Id 233 is the typed entry, which has no CheckBox, and an item that a search
+            // hides has none on screen either, so these are removed here directly.
             var selected = (TriageNoteViewModel)((Button)sender).CommandParameter;
             selected.IsConditionSelected = false;
-            if (selected.Id == 233)
+            if (selected.Id == 233 || !Conditions.Contains(selected))
             {
                 AddOrRemoveToAddedAndScroll(selected);
             }

@@ -170,10 +170,10 @@ namespace TalvaVio.Pages
         {
             var complaint = (TriageNoteViewModel)(sender as Button).CommandParameter;
             complaint.IsConditionSelected = false;
-            // The typed-in entry (id 233) has no checkbox in the list, so it is removed here.
-            // Other items are removed when the checkbox bound to the cleared flag raises
-            // CheckedChanged.
-            if (complaint.Id == 233)
+            // The typed-in entry (id 233) has no checkbox in the list, nor has an item that a search
+            // hides, so these are removed here. Other items are removed when the checkbox bound to
+            // the cleared flag raises CheckedChanged.
+            if (complaint.Id == 233 || !Conditions.Contains(complaint))
             {
                 AddOrRemoveToAddedAndScroll(complaint);
             }

@@ -179,9 +179,10 @@ namespace TalvaVio.Pages
         {
             TriageNoteViewModel selected = (TriageNoteViewModel)((Button)sender).CommandParameter;
             selected.IsConditionSelected = false;
-            // The typed-in entry (Id 233) has no row in the list and no CheckBox, so only this
-            // branch removes it; other entries are removed when their CheckBox is unticked.
-            if (selected.Id == 233)
+            // The typed-in entry (Id 233) has no row in the list and no CheckBox, nor has an entry
+            // that a search hides, so this branch removes them; other entries are removed when
+            // their CheckBox is unticked.
+            if (selected.Id == 233 || !Conditions.Contains(selected))
             {
                 AddOrRemoveToAddedAndScroll(selected);
             }
