@@ -206,6 +206,8 @@ namespace TalvaVio.Tests
             run.Tap("#next_button");
             WaitForPage(run, "GenderPage");
             Assert.Equal("0 1", $"{Answer(42).Answer} {Answer(42).ModifierAnswerId}");
+            // No gender identity question follows at this hospital: the plain wording.
+            Assert.Contains("label \"Select your sex\" #title", run.Screen);
 
             run.Do("back");
             WaitForPage(run, "SeverityPage");
@@ -232,6 +234,7 @@ namespace TalvaVio.Tests
             run.Tap("#next_button");
 
             WaitForPage(run, "GenderPage");
+            Assert.Contains("label \"Select your sex assigned at birth\" #title", run.Screen);
             run.Tap("#no_button");
             WaitForPage(run, "IDGenderQuestionPage");
             run.Tap("#yes_button");
@@ -268,6 +271,11 @@ namespace TalvaVio.Tests
             Assert.Equal("Male", Answer(3).Answer);
             Assert.Equal("male", Survey().Visitor.Gender);
             Assert.Null(Answer(4));
+            run.Tap("#unkown_button");
+            WaitForPage(run, "ChronicIllnessPage");
+            Assert.Equal("Unknown Unknown", $"{Answer(9).Answer} {Answer(9).AppUIAnswer}");
+            run.Do("back");
+            WaitForPage(run, "FeverPage");
             run.Tap("#no_button");
             WaitForPage(run, "ChronicIllnessPage");
             run.Tap("#yes_button");

@@ -64,7 +64,7 @@ namespace TalvaVio.Pages.TriagPages
 
         public async void UnkownButtonClickedEvent()
         {
-            // Only Answer is set on this branch. AppUIAnswer is not assigned here.
+            response.AppUIAnswer = AppResources.Unknown;
             response.Answer = "Unknown";
             response.ModifierAnswerId = 20;
             survey.ReplaceSurveyAnswer(response);

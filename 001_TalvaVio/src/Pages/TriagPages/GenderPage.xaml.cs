@@ -39,13 +39,13 @@ namespace TalvaVio.Pages.TriagPages
             // the else branch.
             if (bool.TryParse(survey.HospitalConfig?.FirstOrDefault(x => x.Key == "GenderVisible")?.Value, out bool isBirthGenderQuestion) && isBirthGenderQuestion)
             {
-                choiceView.QuestionText = AppResources.GenderPage_SelectYourSex;
+                choiceView.QuestionText = AppResources.GenderPage_SelectYourSexAssignedAtBirth; //Birth gender
             }
             else
             {
                 // The wording chosen here must match the routing in both button handlers, which
                 // repeat the same config check.
-                choiceView.QuestionText = AppResources.GenderPage_SelectYourSexAssignedAtBirth; //Birth gender
+                choiceView.QuestionText = AppResources.GenderPage_SelectYourSex;
             }
 
             // Progress bar step 4 of AdditionalInformation, which comes just before FeverPage at
