@@ -29,16 +29,18 @@ namespace TalvaVio
             if (item == null)
                 return;
 
-            // TargetType needs a parameterless constructor and must derive from Page, or the
-            // creation or the cast throws.
-            var page = (Page)Activator.CreateInstance(item.TargetType);
-            page.Title = item.Title;
+            // TargetType needs a parameterless constructor. An entry whose TargetType is no Page
+            // (the default) opens nothing.
+            if (Activator.CreateInstance(item.TargetType) is Page page)
+            {
+                page.Title = item.Title;
 
-            await Navigation.PushAsync(page);
+                await Navigation.PushAsync(page);
+            }
             // The menu closes only after the push completes.
             IsPresented = false;
 
-            MasterPage.ListView.SelectedItem = null;
+            ((ListView)sender).SelectedItem = null;
         }
     }
 }

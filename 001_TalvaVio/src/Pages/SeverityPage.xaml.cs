@@ -139,13 +139,13 @@ namespace TalvaVio.Pages
             response.AppUIAnswer = "0";
             response.Answer = "0";
             response.ModifierAnswerId = (int)SeverityRange.GREEN;
+            survey.ReplaceSurveyAnswer(response);
             if (survey.IsUpdate)
             {
                 await this.Navigation.PushAsync(new Pages.ComplaintPages.ComplaintsChangedPage(survey));
             }
             else
             {
-                survey.ReplaceSurveyAnswer(response);
                 // With no pain the pain description page is skipped.
                 await this.Navigation.PushAsync(new GenderPage(survey));
             }

@@ -50,9 +50,8 @@ namespace TalvaVio.Pages
             int last = 0;
             int iterator = 1;
 
-            // With zero or one answer nothing is built, so a single answer never appears on the
-            // summary.
-            if (_survey.ComplaintAnswers.Count > 1)
+            // With no answer nothing is built.
+            if (_survey.ComplaintAnswers.Count > 0)
             {
                 for (int index = 0; index < _survey.ComplaintAnswers.Count; index++)
                 {
@@ -67,7 +66,7 @@ namespace TalvaVio.Pages
 
                         Complaint += answer.FollowUpAnswer;
                     }
-                    else if (_survey.ComplaintAnswers[last].ComplaintId != answer.ComplaintId)
+                    else if (ComplaintAnswers.Count == 0 || _survey.ComplaintAnswers[last].ComplaintId != answer.ComplaintId)
                     {
                         ComplaintConfirmationViewModel model = new ComplaintConfirmationViewModel { Complaint = answer.Complaint };
                         if (answer.FollowUpQuestionId != null)
@@ -83,8 +82,7 @@ namespace TalvaVio.Pages
                     else
                     {
                         iterator++;
-                        // Last() throws InvalidOperationException when no group has been opened
-                        // yet, which happens when index 0 reaches this branch.
+                        // A group is always open here: the first regular answer opens one above.
                         ComplaintConfirmationViewModel model = ComplaintAnswers.Last();
 
                         if (iterator == 2)

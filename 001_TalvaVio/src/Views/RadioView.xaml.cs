@@ -131,8 +131,8 @@ namespace TalvaVio.Views
 
         /// <summary>
         /// All buttons start disabled. The switch then enables those from MinValue up to MaxValue,
-        /// and MaxValue itself is always enabled. For example, MaxValue 5 with MinValue 3 enables
-        /// three, four and five.
+        /// and MaxValue itself is always enabled; zero is enabled while MinValue is 0. For example,
+        /// MaxValue 5 with MinValue 3 enables three, four and five.
         /// </summary>
         private void SetMinMaxValues()
         {
@@ -222,6 +222,7 @@ namespace TalvaVio.Views
                     ten.IsEnabled = true;
                     break;
             }
+            zero.IsEnabled = 0 >= MinValue;
         }
 
         void RadioButtonCheckedEvent(object sender, EventArgs args)

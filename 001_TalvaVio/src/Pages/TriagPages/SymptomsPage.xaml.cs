@@ -212,7 +212,7 @@ namespace TalvaVio.Pages.TriagPages
                             Grid.SetColumn(countryLabel, 0);
                             Grid.SetColumnSpan(countryLabel, 3);
                             currentRow++;
-                            ScreeningGrid.Children.Add(label);
+                            ScreeningGrid.Children.Add(countryLabel);
 
                             var orderRow3 = new RowDefinition();
                             orderRow3.Height = GridLength.Auto;

@@ -42,18 +42,20 @@ namespace TalvaVio.Pages.TriagPages
             double temp;
             if (double.TryParse(answer.Text, out temp))
             {
-                if (cel_checkbox.IsChecked)
+                // A Fahrenheit entry is compared in Celsius, e.g. 100.4 is 38.
+                double celsius = far_checkbox.IsChecked ? (temp - 32) * 5 / 9 : temp;
+                if (cel_checkbox.IsChecked || far_checkbox.IsChecked)
                 {
                     // Celsius bands: 36.1 up to but not including 37.2 is normal, 37.2 up to but
                     // not including 41 is fever. Anything else, such as 35.0 or 41.0, counts as
                     // extreme and must be confirmed.
-                    if (temp >= 36.1 && temp < 37.2)
+                    if (celsius >= 36.1 && celsius < 37.2)
                     {
                         response.AppUIAnswer = AppResources.TemperaturePage_NoFever;
                         response.Answer = answer.Text;
                         response.ModifierAnswerId = 20;
                     }
-                    else if (temp >= 37.2 && temp < 41)
+                    else if (celsius >= 37.2 && celsius < 41)
                     {
                         response.AppUIAnswer = AppResources.TemperaturePage_Fever;
                         response.Answer = answer.Text;
