@@ -87,11 +87,14 @@ namespace TalvaVio
         {
             LogService.Log(exception, functionName);
 
-            // Connectivity errors show a five-second toast; every other error shows a modal alert,
-            // marshalled to the main thread because this may be called from a background task.
+            // Connectivity errors show a five-second toast; every other error shows a modal alert.
+            // Both are marshalled to the main thread because this may be called from a background task.
             if (exception.IsConnectivityError())
             {
-                ((VisualElement)page).DisplayToastAsync(AppResources.YouAreNotConnectedToInternet, 5000);
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    await ((VisualElement)page).DisplayToastAsync(AppResources.YouAreNotConnectedToInternet, 5000);
+                });
             }
             else
             {

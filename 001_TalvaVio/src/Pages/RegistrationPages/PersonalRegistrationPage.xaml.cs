@@ -54,7 +54,8 @@ namespace TalvaVio.Pages.RegistrationPages
                     // no-op if the first call already ran.
                     Device.BeginInvokeOnMainThread(InitializeProgressBar);
 
-                    LoadFields();
+                    // The fields and Next are bound to the view, so they change on the main thread.
+                    Device.BeginInvokeOnMainThread(LoadFields);
                 });
             }
             else
@@ -865,9 +866,10 @@ namespace TalvaVio.Pages.RegistrationPages
                 var statusCode = await Services.ValidateHealthCard(_survey.Visitor);
                 // A service outage does not block the step. The warning appears only when no
                 // earlier field has failed, so the user does not see it on top of field errors.
-                if (statusCode == HealthCardValidationStatus.ServiceDown && IsValid)
+                if (statusCode == HealthCardValidationStatus.ServiceDown)
                 {
-                    await DisplayAlert(AppResources.Warning, AppResources.PersonalRegistrationPage_HealthCardCouldNotObtain, AppResources.Ok);
+                    if (IsValid)
+                        await DisplayAlert(AppResources.Warning, AppResources.PersonalRegistrationPage_HealthCardCouldNotObtain, AppResources.Ok);
                 }
                 else if (statusCode == HealthCardValidationStatus.InvalidName)
                 {

@@ -106,25 +106,28 @@ namespace TalvaVio.Pages.UpdatePages
         /// </summary>
         private void OnRecorderAudioInputReceived(object sender, string e)
         {
-            _filePath = e;
-            
-            StartButton.IsImageButtonEnabled = true;
-            ProcessingIndicator.IsVisible = false;
-            StatusLabel.IsVisible = false;
-
-            SubmitButton.IsVisible = !string.IsNullOrWhiteSpace(_filePath);
-
-            if (string.IsNullOrWhiteSpace(_filePath))
+            // This handler may arrive off the main thread, so the view changes are marshalled onto
+            // it.
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                // This handler may arrive off the main thread, so the alert is marshalled onto it.
-                Device.BeginInvokeOnMainThread(async () => await DisplayAlert(AppResources.Error,
-                    AppResources.SomethingWentWrongTryAgainPlease, AppResources.Ok));
+                _filePath = e;
 
-                return;
-            }
+                StartButton.IsImageButtonEnabled = true;
+                ProcessingIndicator.IsVisible = false;
+                StatusLabel.IsVisible = false;
 
-            // Replaces the "processing" text and stops any blinking left from recording.
-            ShowStatusLabel(AppResources.ChestPainStudyPage_ProcessingCompletedPleaseSubmitYourRecording);
+                SubmitButton.IsVisible = !string.IsNullOrWhiteSpace(_filePath);
+
+                if (string.IsNullOrWhiteSpace(_filePath))
+                {
+                    await DisplayAlert(AppResources.Error, AppResources.SomethingWentWrongTryAgainPlease, AppResources.Ok);
+
+                    return;
+                }
+
+                // Replaces the "processing" text and stops any blinking left from recording.
+                ShowStatusLabel(AppResources.ChestPainStudyPage_ProcessingCompletedPleaseSubmitYourRecording);
+            });
         }
 
         #endregion
