@@ -83,7 +83,7 @@ namespace TalvaVio
 
 		public async Task<ComplaintsSearchResponse> SearchComplaints(string input)
 		{
-			return await Get<ComplaintsSearchResponse>("complaints/search?input=" + input);
+			return await Get<ComplaintsSearchResponse>("complaints/search?input=" + Uri.EscapeDataString(input));
 		}
 
 		#endregion

@@ -48,8 +48,10 @@ namespace TalvaVio.Pages.RegistrationPages
                 Hospitals = new ObservableCollection<TalvaVioApi.Common.V1.HospitalModel>(hospitals.Where(x => x.EffectiveDate.HasValue));
 
                 // The binding context is set only after Hospitals is replaced, so the ListView
-                // picks up the new collection when this assignment re-evaluates its bindings.
+                // picks up the new collection when this assignment re-evaluates its bindings. On a
+                // later appearance the context is already this page, so the change is announced.
                 BindingContext = this;
+                OnPropertyChanged(nameof(Hospitals));
 
             }
             catch (Exception ex)
