@@ -86,7 +86,9 @@ namespace TalvaVio.Tests
 
             var survey = Survey();
             Assert.True(survey.WaitTime > 0, $"wait {survey.WaitTime}");
-            Assert.Contains($"label \"Approximately {TimeToStringConverter.FormatTime(TimeSpan.FromMinutes(survey.WaitTime))} after triage\"", run.Screen);
+            // The page opens with "Approximately … after triage"; its countdown's first tick, at
+            // once, rewrites the label.
+            WaitUntil(run, screen => screen.Contains($"label \"Up next in approximately {TimeToStringConverter.FormatTime(TimeSpan.FromMinutes(survey.WaitTime))}\""));
             // The server's wait only shrinks as time passes.
             Assert.InRange(Ask(s => s.GetWaitTime(survey.VisitorUId, 0)), survey.WaitTime - 1, survey.WaitTime);
             // A risk-order-1 complaint gives level 2, and the stored pain rating 9 makes it 1.
