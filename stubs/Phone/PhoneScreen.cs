@@ -23,6 +23,9 @@ namespace Phone
 
         static readonly object dialogOwner = new object();
 
+        // The screen that shows an app now; one app is on the phone at a time.
+        static PhoneScreen current;
+
         readonly Application app;
         readonly TextWriter output;
         readonly List<object> dialogs = new List<object>();
@@ -54,6 +57,10 @@ namespace Phone
         {
             this.app = app;
             this.output = PhoneConsole.Unwrap(output);
+            // A new app takes the phone: the page that the last one left on screen disappears,
+            // so its polling stops and shows nothing over this one.
+            current?.shownPage?.SendDisappearing();
+            current = this;
             MessagingCenter.Unsubscribe<Page, AlertArguments>(dialogOwner, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(dialogOwner, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(dialogOwner, Page.PromptSignalName);

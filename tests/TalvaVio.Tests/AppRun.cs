@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Phone;
 using TalvaVio.Droid;
-using Xamarin.Forms;
 
 namespace TalvaVio.Tests
 {
@@ -22,11 +21,6 @@ namespace TalvaVio.Tests
 
         public AppRun(string apiUrl)
         {
-            // One app at a time, as on a phone: the page that the last run left on screen
-            // disappears, so its polling stops and shows no alert over this run.
-            var last = Application.Current?.MainPage;
-            last = last?.Navigation.ModalStack.LastOrDefault() ?? last;
-            ((last as NavigationPage)?.CurrentPage ?? last)?.SendDisappearing();
             Environment.SetEnvironmentVariable("TALVAVIO_API_URL", apiUrl);
             Environment.SetEnvironmentVariable("TALVAVIO_LOCATION", Location);
             _screen = MainActivity.OnCreate(TextWriter.Null);
@@ -61,7 +55,7 @@ namespace TalvaVio.Tests
     /// <summary>
     /// The stand-in API server, started from its build output on a free port of this machine.
     /// </summary>
-    public class ApiServer : IDisposable
+    public sealed class ApiServer : IDisposable
     {
         readonly Process _process;
 
