@@ -22,4 +22,4 @@ done
 
 export TALVAVIO_API_URL="http://127.0.0.1:$PORT"
 export TALVAVIO_LOCATION="${TALVAVIO_LOCATION:-43.6532,-79.3832}"
-dotnet 002_TalvaVioDroid/bin/Debug/net10.0/TalvaVio.Droid.dll
+dotnet TalvaVio.Droid/bin/Debug/net10.0/TalvaVio.Droid.dll
