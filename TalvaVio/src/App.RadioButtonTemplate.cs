@@ -9,7 +9,7 @@ namespace TalvaVio
     public partial class App : Application
     {
         /// <summary>
-        /// Erstellt die Vorlage für Auswahlknöpfe: ein Kreis mit Markierung und daneben der Inhalt.
+        /// Creates the radio button template: a ring with a dot to mark it, and the content beside it.
         /// </summary>
         private ControlTemplate CreateRadioButtonTemplate()
         {
