@@ -3,7 +3,7 @@ using System.Net;
 namespace TalvaVio
 {
     /// <summary>
-    /// Dieser Antwort deutet darauf hin, dass der Benutzer sich nicht fehlerfrei am Server authentifizieren konnte
+    /// This response indicates that the user could not authenticate with the server without errors
     /// </summary>
     public class ApiAuthenticationException : ApiException
     {

@@ -4,7 +4,7 @@ using System.Net;
 namespace TalvaVio
 {
     /// <summary>
-    /// Diese Ausnahme deutet darauf hin, dass die gesendete Anfrage fehlerhaft ist
+    /// This exception indicates that the request sent is invalid
     /// </summary>
     public class ApiBadRequestException : ApiException
     {

@@ -4,22 +4,22 @@ using System.Net;
 namespace TalvaVio
 {
     /// <summary>
-    /// Eine Ausnahme, die vom Backend neben dem Statuscode und der Fehlermeldung empfangen wird.
+    /// An exception received from the backend along with the status code and the error message.
     /// </summary>
     public abstract class ApiException : Exception
     {
         /// <summary>
-        /// Der Statuscode der HTTP-Antwort.
+        /// The status code of the HTTP response.
         /// </summary>
         public HttpStatusCode StatusCode { get; }
 
         /// <summary>
-        /// Der Fehlercode, der vom Backend zurückgegeben wird.
+        /// The error code returned by the backend.
         /// </summary>
         public string ErrorCode { get; }
 
         /// <summary>
-        /// Eine detaillierte Beschreibung des Fehlers.
+        /// A detailed description of the error.
         /// </summary>
         public string Details { get; }
 

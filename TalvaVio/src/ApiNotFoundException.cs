@@ -4,7 +4,7 @@ using System.Net;
 namespace TalvaVio
 {
     /// <summary>
-    /// Diese Ausnahme deutet darauf hin, wenn eine Seite auf dem Server nicht gefunden werden kann
+    /// This exception indicates that a page could not be found on the server
     /// </summary>
     public class ApiNotFoundException : ApiException
     {

@@ -4,7 +4,7 @@ using System.Net;
 namespace TalvaVio
 {
     /// <summary>
-    /// Dieser Ausnahme deutet daraufhin, dass ein Zugriff auf eine Seite aufgrund einer nicht ausgefüllten Autorisierungstokens erfolgte
+    /// This exception indicates that a page was accessed without a filled-in authorization token
     /// </summary>
     public class ApiUnauthorizedException : SevereApiException
     {

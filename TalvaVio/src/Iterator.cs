@@ -5,74 +5,74 @@ using System.Threading.Tasks;
 namespace TalvaVio
 {
     /// <summary>
-    /// Iteriert bei einer Methode oder einer Aktion.
+    /// Repeatedly runs a method or an action.
     /// </summary>
     public class Iterator : IDisposable
     {
         /// <summary>
-        /// Die Aktion, die bei jedem Schritt ausgeführt wird.
+        /// The action that is run at each step.
         /// </summary>
         private Action _action;
 
         /// <summary>
-        /// Die Methode, die bei jedem Schritt ausgeführt wird.
+        /// The method that is run at each step.
         /// </summary>
         private Func<Task> _function;
 
         /// <summary>
-        /// Erlaubt es, eine Iteration gezielt abzubrechen.
+        /// Allows an iteration to be cancelled on purpose.
         /// </summary>
         private CancellationTokenSource _cancellationTokenSource;
 
         /// <summary>
-        /// Gibt an, ob bereits alle benötigten Ressourcen freigegeben wurden.
+        /// Indicates whether all required resources have already been released.
         /// </summary>
         private bool _disposedValue = false;
 
         /// <summary>
-        /// Gibt an, ob die Methode, die bei jeder Iteration ausgeführt wird, im Anschluss ausgeführt werden soll
-        /// oder darauf gewartet wird, dass die Methode zuerst ausgeführt wird.
+        /// Indicates whether the method that is run at each iteration should be run afterwards,
+        /// or whether the method is run first and then waited for.
         /// </summary>
         public bool After { get; set; }
 
         /// <summary>
-        /// Gibt an, nach welcher Zeit die Iteration wiederholt wird.
-        /// Die Zeit vergeht oder wird unterbrochen abhängig vom <see cref="After" />-Parameter.
+        /// Indicates after what time the iteration is repeated.
+        /// The time passes or is interrupted depending on the <see cref="After" /> parameter.
         /// </summary>
         public TimeSpan Interval { get; set; }
 
         /// <summary>
-        /// Gibt an, ob die Iteration derzeit ausgeführt wird.
+        /// Indicates whether the iteration is currently running.
         /// </summary>
         public bool IsRunning => _cancellationTokenSource != null;
 
 
         /// <summary>
-        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// Creates a new instance of the <see cref="Iterator" /> object.
         /// </summary>
-        /// <param name="function">Die Methode, die bei jedem Schritt ausgeführt wird.</param>
-        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
+        /// <param name="function">The method that is run at each step.</param>
+        /// <param name="interval">The time between two steps.</param>
         public Iterator(Func<Task> function, TimeSpan interval) : this(function, interval, true)
         {
 
         }
 
         /// <summary>
-        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// Creates a new instance of the <see cref="Iterator" /> object.
         /// </summary>
-        /// <param name="action">Die Aktion, die bei jedem Schritt ausgeführt wird.</param>
-        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
+        /// <param name="action">The action that is run at each step.</param>
+        /// <param name="interval">The time between two steps.</param>
         public Iterator(Action action, TimeSpan interval) : this(action, interval, true)
         {
 
         }
 
         /// <summary>
-        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// Creates a new instance of the <see cref="Iterator" /> object.
         /// </summary>
-        /// <param name="function">Die Methode, die bei jedem Schritt ausgeführt wird.</param>
-        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
-        /// <param name="after">Gibt an, ob die Methode nach dem Intervall ausgeführt werden soll.</param>
+        /// <param name="function">The method that is run at each step.</param>
+        /// <param name="interval">The time between two steps.</param>
+        /// <param name="after">Indicates whether the method should be run after the interval.</param>
         public Iterator(Func<Task> function, TimeSpan interval, bool after)
         {
             // Each constructor sets only one of the action or the function. If the one given is
@@ -83,11 +83,11 @@ namespace TalvaVio
         }
 
         /// <summary>
-        /// Erstellt eine neue Instanz des <see cref="Iterator" />-Objekts.
+        /// Creates a new instance of the <see cref="Iterator" /> object.
         /// </summary>
-        /// <param name="action">Die Aktion, die bei jedem Schritt ausgeführt wird.</param>
-        /// <param name="interval">Der zeitliche Abstand zwischen zwei Schritten.</param>
-        /// <param name="after">Gibt an, ob die Methode nach dem Intervall ausgeführt werden soll.</param>
+        /// <param name="action">The action that is run at each step.</param>
+        /// <param name="interval">The time between two steps.</param>
+        /// <param name="after">Indicates whether the method should be run after the interval.</param>
         public Iterator(Action action, TimeSpan interval, bool after)
         {
             this._action = action;

@@ -3,7 +3,7 @@ using System.Net;
 namespace TalvaVio
 {
     /// <summary>
-    /// Ein schwerer Ausdruck, der von API geworfen wird
+    /// A severe exception thrown by the API
     /// </summary>
     public class SevereApiException : ApiException
     {
