@@ -34,7 +34,7 @@ namespace TalvaVio
 
 		public Services()
 		{
-			HttpClientHandler httpClientHandler = GetInsecureHandler();
+			HttpClientHandler httpClientHandler = GetCertificateCheckingHandler();
 
 			_httpClient = new HttpClient(httpClientHandler)
 			{
@@ -59,7 +59,7 @@ namespace TalvaVio
 			set => App.ApiTokenExpiry = value;
 		}
 
-		private static HttpClientHandler GetInsecureHandler()
+		private static HttpClientHandler GetCertificateCheckingHandler()
 		{
 			return new HttpClientHandler
 			{
@@ -465,20 +465,20 @@ namespace TalvaVio
 
 		private async Task ValidateResponse(HttpResponseMessage response)
 		{
-			string requestContent = await response.Content.ReadAsStringAsync();
+			string responseContent = await response.Content.ReadAsStringAsync();
 			string url = response.RequestMessage.RequestUri.ToString();
 
-			string loggedContent = string.Equals(url, _apiOAuthUrl, StringComparison.OrdinalIgnoreCase) ? "(hidden)" : requestContent;
+			string loggedContent = string.Equals(url, _apiOAuthUrl, StringComparison.OrdinalIgnoreCase) ? "(hidden)" : responseContent;
 			LogService.Debug($"Services ValidateResponse: url = {url}, statusCode = {response.StatusCode}, content = {loggedContent}");
 
 			if(response.StatusCode == HttpStatusCode.Forbidden)
 			{
-				throw new ApiUnauthorizedException($"Forbidden {url}. This is likely caused by an invalid credentials. " + requestContent);
+				throw new ApiUnauthorizedException($"Forbidden {url}. This is likely caused by an invalid credentials. " + responseContent);
 			}
 
 			if(response.StatusCode == HttpStatusCode.Unauthorized)
 			{
-				throw new ApiUnauthorizedException($"Unauthorized status code was returned from the remote server {url}. This is likely caused by an invalid access token. " + requestContent);
+				throw new ApiUnauthorizedException($"Unauthorized status code was returned from the remote server {url}. This is likely caused by an invalid access token. " + responseContent);
 			}
 
 			if(response.StatusCode == HttpStatusCode.BadRequest)
@@ -487,7 +487,7 @@ namespace TalvaVio
 
 				try
 				{
-					error = ParseResponse<ErrorListResponse>(requestContent);
+					error = ParseResponse<ErrorListResponse>(responseContent);
 				}
 				catch { }
 
@@ -497,33 +497,33 @@ namespace TalvaVio
 					throw new ApiBadRequestException(e.ErrorCode, e.Details);
 				}
 
-				AuthenticationErrorResponse authError = AuthenticationErrorResponse.TryParse(requestContent);
+				AuthenticationErrorResponse authError = AuthenticationErrorResponse.TryParse(responseContent);
 				if(authError != null && authError.TryGetErrorCode() != null)
 				{
 					throw new ApiAuthenticationException(authError.TryGetErrorCode(), "Login Error");
 				}
 
-				throw new ApiBadRequestException($"Bad Request status code was returned from the remote server {url}. " + requestContent, (Exception)null);
+				throw new ApiBadRequestException($"Bad Request status code was returned from the remote server {url}. " + responseContent, (Exception)null);
 			}
 
 			if(response.StatusCode == HttpStatusCode.NotFound)
 			{
-				throw new ApiNotFoundException($"Method Not Allowed status code was returned from the remote server {url}. {requestContent}");
+				throw new ApiNotFoundException($"Method Not Allowed status code was returned from the remote server {url}. {responseContent}");
 			}
 
 			if(response.StatusCode == HttpStatusCode.MethodNotAllowed)
 			{
-				throw new SevereApiException(HttpStatusCode.MethodNotAllowed, $"Method Not Allowed status code was returned from the remote server {url}. {requestContent}");
+				throw new SevereApiException(HttpStatusCode.MethodNotAllowed, $"Method Not Allowed status code was returned from the remote server {url}. {responseContent}");
 			}
 
 			if(response.StatusCode == HttpStatusCode.InternalServerError)
 			{
-				throw new SevereApiException(HttpStatusCode.InternalServerError, $"Internal server error {url}. {requestContent}");
+				throw new SevereApiException(HttpStatusCode.InternalServerError, $"Internal server error {url}. {responseContent}");
 			}
 
 			if(!response.IsSuccessStatusCode)
 			{
-				throw new SevereApiException(response.StatusCode, $"Unexpected status code was returned from the remote server {url}. {requestContent}");
+				throw new SevereApiException(response.StatusCode, $"Unexpected status code was returned from the remote server {url}. {responseContent}");
 			}
 		}
 
