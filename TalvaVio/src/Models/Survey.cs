@@ -68,10 +68,10 @@ namespace TalvaVio.Models
                         // The trigger value is a comma-separated list of complaint ids, for
                         // example "12,45"; a complaint id matching any item makes the option
                         // visible.
-                        var complaintId = HospitalConfig?.FirstOrDefault(x => x.Key == "ComplaintsTrigger")?.Value?.Split(',');
-                        if(complaintId != null)
+                        var complaintIds = HospitalConfig?.FirstOrDefault(x => x.Key == "ComplaintsTrigger")?.Value?.Split(',');
+                        if(complaintIds != null)
                         {
-                            foreach (var item in complaintId)
+                            foreach (var item in complaintIds)
                             {
                                 // Ids are compared as text, so an item with spaces such as " 45"
                                 // never matches 45.
@@ -282,7 +282,7 @@ namespace TalvaVio.Models
                 var answer = SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 34) ?? SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 42);
                 if (answer != null)
                 {
-                    var saqul = new SurveyAnswer
+                    var retriagePainAnswer = new SurveyAnswer
                     {
                         Question = "Pain Rating Retriag",
                         IsFollowUp = false,
@@ -295,7 +295,7 @@ namespace TalvaVio.Models
                     // Clearing happens after the values are copied from the old answer, since that
                     // answer lives in this list.
                     SurveyAnswers.Clear();
-                    SurveyAnswers.Add(saqul);
+                    SurveyAnswers.Add(retriagePainAnswer);
                     return;
                 }
             }
