@@ -87,9 +87,9 @@ namespace TalvaVio
 			}
 		}
 
-		public static void Debug(             object  function)
+		public static void Debug(             object  message)
 		{
-			Console.WriteLine(function);
+			Console.WriteLine(message);
 		}
 	}
 }
