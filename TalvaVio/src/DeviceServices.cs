@@ -5,7 +5,7 @@ namespace TalvaVio
 {
 	internal class DeviceServices
 	{
-		private const int smallWightResolution  = 1080;
+		private const int smallWidthResolution  = 1080;
 		private const int smallHeightResolution = 1920;
 
 
@@ -14,7 +14,7 @@ namespace TalvaVio
 			DisplayInfo displayInfo = DeviceDisplay.MainDisplayInfo;
 			double      dWidth  = displayInfo.Width;
 			double      dHeight = displayInfo.Height;
-			if (dWidth <= smallWightResolution && dHeight <= smallHeightResolution)
+			if (dWidth <= smallWidthResolution && dHeight <= smallHeightResolution)
 			{
 				return Size.SMALL;
 			}

@@ -12,8 +12,8 @@ namespace TalvaVio
 
 		public static bool IsValidPhone(in string input)
 		{
-			long numberStr;
-			if(!string.IsNullOrWhiteSpace(input) && input.Length >= 10 && long.TryParse(input, out numberStr))
+			long number;
+			if(!string.IsNullOrWhiteSpace(input) && input.Length >= 10 && long.TryParse(input, out number))
 			{
 				return true;
 			}

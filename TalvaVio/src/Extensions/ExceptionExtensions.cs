@@ -32,9 +32,9 @@ namespace TalvaVio.Extensions
                 if (httpException.InnerException != null)
                     e = httpException.InnerException;
             }
-            else if (e is System.IO.IOException wixeException)
+            else if (e is System.IO.IOException ioException)
             {
-                if (wixeException.InnerException is SocketException socketException)
+                if (ioException.InnerException is SocketException socketException)
                     e = socketException;
             }
 
