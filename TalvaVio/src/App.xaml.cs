@@ -93,7 +93,7 @@ namespace TalvaVio
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await ((VisualElement)page).DisplayToastAsync(AppResources.YouAreNotConnectedToInternet, 5000);
+                    await page.DisplayToastAsync(AppResources.YouAreNotConnectedToInternet, 5000);
                 });
             }
             else
