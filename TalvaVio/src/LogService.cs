@@ -22,9 +22,7 @@ namespace TalvaVio
 
 			Crashes.GetErrorAttachments = (ErrorReport report) =>
 			{
-				ErrorAttachmentLog attachment = GetErrorAttachment();
-
-				return new[] {attachment};
+				return new[] {GetErrorAttachment()};
 			};
 		}
 

@@ -140,14 +140,12 @@ namespace TalvaVio.Models
 
         private static ComplaintAnswerViewModel CreateComplaintAnswerVm(ComplaintViewModel complaintVm)
         {
-            var r = new ComplaintAnswerViewModel()
+            return new ComplaintAnswerViewModel()
             {
                 ComplaintId = complaintVm.Id,
                 Complaint = complaintVm.Name,
                 ComplaintAliasIds = complaintVm.ComplaintAliasIds
             };
-
-            return r;
         }
 
         private static ComplaintAnswerViewModel CreateComplaintAnswerVm(ComplaintViewModel complaintVm, FollowUpQuestionModel followUpQuestion)
