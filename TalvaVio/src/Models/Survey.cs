@@ -277,7 +277,7 @@ namespace TalvaVio.Models
         {
             if (IsUpdate)
             {
-                var answer = SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 34) ?? SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 42);
+                var answer = SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 34) ?? SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == SurveyIds.PainScale);
                 if (answer != null)
                 {
                     var retriagePainAnswer = new SurveyAnswer
