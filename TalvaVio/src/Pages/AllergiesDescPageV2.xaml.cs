@@ -151,10 +151,10 @@ namespace TalvaVio.Pages
 
         public void OnAddButtonClickedEvent(object sender, EventArgs e)
         {
-            var conditionID = (e as Xamarin.Forms.TappedEventArgs)?.Parameter as TriageNoteViewModel;
+            var tappedCondition = (e as Xamarin.Forms.TappedEventArgs)?.Parameter as TriageNoteViewModel;
             // Looks up the tapped row in Conditions by Id. Flipping IsConditionSelected moves the
             // bound CheckBox, and its CheckedChanged then adds or removes the item.
-            var item = (BindingContext as AllergiesDescPageV2)?.Conditions.FirstOrDefault(x => x.Id == conditionID?.Id);
+            var item = (BindingContext as AllergiesDescPageV2)?.Conditions.FirstOrDefault(x => x.Id == tappedCondition?.Id);
             if (item != null)
             {
                 item.IsConditionSelected = !item.IsConditionSelected;
