@@ -205,9 +205,9 @@ namespace TalvaVio.Pages
         private void AddOrRemoveToAddedAndScroll(TriageNoteViewModel selected)
         {
             if (selected == null) return;
-            bool idAdded = selected.IsConditionSelected;
+            bool wasAdded = selected.IsConditionSelected;
 
-            if (idAdded)
+            if (wasAdded)
             {
                 // The same item can arrive from both the tap and the checkbox path, so matching by
                 // Id keeps each condition in AddedConditions at most once.
@@ -235,13 +235,13 @@ namespace TalvaVio.Pages
             Device.BeginInvokeOnMainThread(async () =>
             {
                 OnAddedConditionsChanged();
-                await DisplayAlert(string.Empty, idAdded ? AppResources.ChronicIllnessDescPageV2_ConditionWasAdded : AppResources.ChronicIllnessDescPageV2_ConditionWasRemoved, AppResources.Ok);
+                await DisplayAlert(string.Empty, wasAdded ? AppResources.ChronicIllnessDescPageV2_ConditionWasAdded : AppResources.ChronicIllnessDescPageV2_ConditionWasRemoved, AppResources.Ok);
                 
                 // The short delay gives the layout time to measure the changed list before
                 // scrolling to it.
                 await Task.Delay(10);
                 
-                if (idAdded)
+                if (wasAdded)
                 {
                     await scroll_container.ScrollToAsync(added_conditions, ScrollToPosition.End, true);
                     
@@ -257,8 +257,8 @@ namespace TalvaVio.Pages
         public async void OnCantFindComplaintButtonClickedEvent(object sender, EventArgs e)
         {
             // The prompt is prefilled with the current typed-in value, so the patient can edit it.
-            string idInputAnswer = AddedConditions.FirstOrDefault(x => x.Id == 233)?.Value;
-            string customConditionOnEntry = await DisplayPromptAsync(AppResources.ChronicIllnessDescPageV2_CustomCondition, AppResources.ChronicIllnessDescPageV2_PleaseEnterYourCondition, "OK", "Cancel", null, -1, null, idInputAnswer);
+            string previousEntry = AddedConditions.FirstOrDefault(x => x.Id == 233)?.Value;
+            string customConditionOnEntry = await DisplayPromptAsync(AppResources.ChronicIllnessDescPageV2_CustomCondition, AppResources.ChronicIllnessDescPageV2_PleaseEnterYourCondition, "OK", "Cancel", null, -1, null, previousEntry);
             if (!string.IsNullOrWhiteSpace(customConditionOnEntry))
             {
                 // Semicolons and colons become commas; for example "asthma;gout" becomes
