@@ -131,23 +131,23 @@ namespace TalvaVio.Pages
             try
             {
                 SetIndicator(true);
-                IEnumerable<TriageNoteViewModel> Searchdata = new List<TriageNoteViewModel>();
+                IEnumerable<TriageNoteViewModel> searchResults = new List<TriageNoteViewModel>();
                 if (Conditions.Count() < AllConditions.Count())
                 {
                     // When the list is already narrowed by an earlier search, the search runs over
                     // AllConditions so that a new term is not limited to the previous results.
-                    Searchdata = AllConditions.Where(x => x.Value.ToLowerInvariant().Contains(condition_search.Text.RemoveSpecialsChars().ToLowerInvariant()));
+                    searchResults = AllConditions.Where(x => x.Value.ToLowerInvariant().Contains(condition_search.Text.RemoveSpecialsChars().ToLowerInvariant()));
                 }
                 else
                 {
-                    Searchdata = Conditions.Where(x => x.Value.ToLowerInvariant().Contains(condition_search.Text.RemoveSpecialsChars().ToLowerInvariant()));
+                    searchResults = Conditions.Where(x => x.Value.ToLowerInvariant().Contains(condition_search.Text.RemoveSpecialsChars().ToLowerInvariant()));
                 }
 
-                // ConditionsAfterSearch buffers the results because Searchdata is a lazy query
+                // ConditionsAfterSearch buffers the results because searchResults is a lazy query
                 // over Conditions in the else branch; clearing Conditions before copying would
                 // empty the results.
                 ConditionsAfterSearch.Clear();
-                ConditionsAfterSearch.AddRange(Searchdata, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                ConditionsAfterSearch.AddRange(searchResults, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                 Conditions.Clear();
                 Conditions.AddRange(ConditionsAfterSearch, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                 OnPropertyChanged(nameof(Conditions));
@@ -163,8 +163,8 @@ namespace TalvaVio.Pages
         public void OnAddButtonClickedEvent(object sender, EventArgs e)
         {
             var conditionID = ((e as TappedEventArgs)?.Parameter as TriageNoteViewModel)?.Id;
-            var currentlySelected = (BindingContext as MedicationDescPageV2)?.Conditions.FirstOrDefault(x => x.Id == conditionID);
-            if (currentlySelected == null)
+            var tapped = (BindingContext as MedicationDescPageV2)?.Conditions.FirstOrDefault(x => x.Id == conditionID);
+            if (tapped == null)
             {
                 return;
             }
@@ -172,7 +172,7 @@ namespace TalvaVio.Pages
             // Toggling the bound flag ticks the CheckBox through its binding, and its
             // CheckedChanged handler then updates AddedConditions, so this method does not touch
             // that collection itself.
-            currentlySelected.IsConditionSelected = !currentlySelected.IsConditionSelected;
+            tapped.IsConditionSelected = !tapped.IsConditionSelected;
         }
 
         public async void OnUndoButtonClickedEvent(object sender, EventArgs e)
@@ -243,10 +243,10 @@ namespace TalvaVio.Pages
                     return;
                 }
 
-                var obj = AddedConditions.FirstOrDefault(x => x.Id == selected.Id);
-                if (obj != null)
+                var toRemove = AddedConditions.FirstOrDefault(x => x.Id == selected.Id);
+                if (toRemove != null)
                 {
-                    AddedConditions.Remove(obj);
+                    AddedConditions.Remove(toRemove);
                 }
             }
 
@@ -272,8 +272,8 @@ namespace TalvaVio.Pages
         public async void OnCantFindComplaintButtonClickedEvent(object sender, EventArgs e)
         {
             // A custom entry that already exists is shown again in the prompt so it can be edited.
-            var santicedValue = AddedConditions.FirstOrDefault(x => x.Id == 233)?.Value;
-            var userValue = await DisplayPromptAsync(AppResources.MedicationDescPageV2_CustomMedication, AppResources.MedicationDescPageV2_PleaseEnterYourMedication, "OK", "Cancel", null, -1, null, santicedValue);
+            var previousEntry = AddedConditions.FirstOrDefault(x => x.Id == 233)?.Value;
+            var userValue = await DisplayPromptAsync(AppResources.MedicationDescPageV2_CustomMedication, AppResources.MedicationDescPageV2_PleaseEnterYourMedication, "OK", "Cancel", null, -1, null, previousEntry);
             if (!string.IsNullOrWhiteSpace(userValue))
             {
                 // Semicolons and colons become commas. The text is later joined with ',' for the
