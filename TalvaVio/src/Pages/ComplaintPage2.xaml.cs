@@ -70,12 +70,12 @@ namespace TalvaVio.Pages
             CategoryAliasesVm = new ObservableRangeCollection<CategoryAliasViewModel>();
             foreach (var complaintCategory in _categories)
             {
-                foreach (var complaint in complaintCategory.CategoryAliases)
+                foreach (var categoryAlias in complaintCategory.CategoryAliases)
                 {
                     CategoryAliasesVm.Add(new CategoryAliasViewModel()
                     {
-                        Id = complaint.Id,
-                        Name = complaint.Name,
+                        Id = categoryAlias.Id,
+                        Name = categoryAlias.Name,
                         CategoryId = complaintCategory.Id
                     });
                 }
