@@ -121,36 +121,36 @@ namespace TalvaVio.Pages
         {
             // "1" means Yes and "0" means No, as the radio handlers pass them. Any value other
             // than "1" selects No.
-            bool isAnswered = answer == "1";
+            bool isYes = answer == "1";
 
             // A question is matched by description and answer type, not by complaint. A question
             // shared by several complaints gets the same answer in every slot where it appears.
             foreach (var addedComplaint in AddedComplaints.Where(x => x.FollowUpQuestion1?.AnswerTypeId == answerTypeId && x.FollowUpQuestion1?.Description == description))
             {
                 addedComplaint.FollowUpQuestion1.Answer = answer;
-                addedComplaint.FollowUpQuestion1YesSelected = isAnswered;
-                addedComplaint.FollowUpQuestion1NoSelected = !isAnswered;
+                addedComplaint.FollowUpQuestion1YesSelected = isYes;
+                addedComplaint.FollowUpQuestion1NoSelected = !isYes;
             }
 
             foreach (var addedComplaint in AddedComplaints.Where(x => x.FollowUpQuestion2?.AnswerTypeId == answerTypeId && x.FollowUpQuestion2?.Description == description))
             {
                 addedComplaint.FollowUpQuestion2.Answer = answer;
-                addedComplaint.FollowUpQuestion2YesSelected = isAnswered;
-                addedComplaint.FollowUpQuestion2NoSelected = !isAnswered;
+                addedComplaint.FollowUpQuestion2YesSelected = isYes;
+                addedComplaint.FollowUpQuestion2NoSelected = !isYes;
             }
 
             foreach (var addedComplaint in AddedComplaints.Where(x => x.FollowUpQuestion3?.AnswerTypeId == answerTypeId && x.FollowUpQuestion3?.Description == description))
             {
                 addedComplaint.FollowUpQuestion3.Answer = answer;
-                addedComplaint.FollowUpQuestion3YesSelected = isAnswered;
-                addedComplaint.FollowUpQuestion3NoSelected = !isAnswered;
+                addedComplaint.FollowUpQuestion3YesSelected = isYes;
+                addedComplaint.FollowUpQuestion3NoSelected = !isYes;
             }
 
             foreach (var addedComplaint in AddedComplaints.Where(x => x.FollowUpQuestion4?.AnswerTypeId == answerTypeId && x.FollowUpQuestion4?.Description == description))
             {
                 addedComplaint.FollowUpQuestion4.Answer = answer;
-                addedComplaint.FollowUpQuestion4YesSelected = isAnswered;
-                addedComplaint.FollowUpQuestion4NoSelected = !isAnswered;
+                addedComplaint.FollowUpQuestion4YesSelected = isYes;
+                addedComplaint.FollowUpQuestion4NoSelected = !isYes;
             }
         }
 
