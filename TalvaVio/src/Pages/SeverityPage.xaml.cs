@@ -44,38 +44,38 @@ namespace TalvaVio.Pages
 
                 // Prefer an earlier retriage rating (34); fall back to the first-visit rating (42)
                 // when no retriage answer exists yet.
-                var painDescriptionAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 34);
-                if (painDescriptionAnswer == null)
+                var earlierRatingAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 34);
+                if (earlierRatingAnswer == null)
                 {
-                    painDescriptionAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 42);
+                    earlierRatingAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 42);
                 }
                 // A missing or non-numeric earlier rating leaves the view unrestricted, with no
                 // preselected value or limits.
-                if (painDescriptionAnswer != null &&
-                    int.TryParse(painDescriptionAnswer.Answer, out int value))
+                if (earlierRatingAnswer != null &&
+                    int.TryParse(earlierRatingAnswer.Answer, out int value))
                 {
                     severityView.SelectedValue = value;
 
-                    var comparionAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 33);
-                    if (comparionAnswer != null)
+                    var comparisonAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 33);
+                    if (comparisonAnswer != null)
                     {
                         // Only these three exact strings restrict the range; any other comparison
                         // answer leaves the full range open.
-                        if (comparionAnswer.Answer == "improved")
+                        if (comparisonAnswer.Answer == "improved")
                         {
                             severityView.InitialValue = value; //Set the initial value
                             // Improved pain can only stay the same or go down, e.g. an earlier 6
                             // allows 0 to 6.
                             severityView.MaxValue = value; //Set the new max value
                         }
-                        else if (comparionAnswer.Answer == "worsened")
+                        else if (comparisonAnswer.Answer == "worsened")
                         {
                             severityView.InitialValue = value; //Set the initial value
                             // Worsened pain can only stay the same or go up, e.g. an earlier 6
                             // allows 6 to 10.
                             severityView.MinValue = value; //Set the new min value
                         }
-                        else if (comparionAnswer.Answer == "unchanged")
+                        else if (comparisonAnswer.Answer == "unchanged")
                         {
                             // Unchanged pins the range to the single earlier value, so Next is
                             // enabled at once.
