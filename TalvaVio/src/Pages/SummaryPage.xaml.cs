@@ -48,7 +48,7 @@ namespace TalvaVio.Pages
             Complaint = string.Empty;
 
             int last = 0;
-            int iterator = 1;
+            int followUpNumber = 1;
 
             // With no answer nothing is built.
             if (_survey.ComplaintAnswers.Count > 0)
@@ -77,27 +77,27 @@ namespace TalvaVio.Pages
                         }
                         ComplaintAnswers.Add(model);
                         last = index;
-                        iterator = 1;
+                        followUpNumber = 1;
                     }
                     else
                     {
-                        iterator++;
+                        followUpNumber++;
                         // A group is always open here: the first regular answer opens one above.
                         ComplaintConfirmationViewModel model = ComplaintAnswers.Last();
 
-                        if (iterator == 2)
+                        if (followUpNumber == 2)
                         {
                             model.HasFollowUp2 = true;
                             model.FollowUp2 = answer.FollowUpQuestion;
                             model.Answer2 = PrepareAnswer(answer.FollowUpAnswer);
                         }
-                        else if (iterator == 3)
+                        else if (followUpNumber == 3)
                         {
                             model.HasFollowUp3 = true;
                             model.FollowUp3 = answer.FollowUpQuestion;
                             model.Answer3 = PrepareAnswer(answer.FollowUpAnswer);
                         }
-                        else if (iterator == 4)
+                        else if (followUpNumber == 4)
                         {
                             model.HasFollowUp4 = true;
                             model.FollowUp4 = answer.FollowUpQuestion;
@@ -219,16 +219,16 @@ namespace TalvaVio.Pages
         /// Follow-up answers stored as "0" or "1" are shown as localized No or Yes; every other
         /// value is shown as is.
         /// </summary>
-        private string PrepareAnswer(string someAnswer)
+        private string PrepareAnswer(string answer)
         {
-            switch (someAnswer)
+            switch (answer)
             {
                 case "0":
                     return AppResources.No;
                 case "1":
                     return AppResources.Yes;
                 default:
-                    return someAnswer;
+                    return answer;
             }
         }
 
