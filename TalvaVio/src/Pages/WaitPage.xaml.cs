@@ -27,24 +27,24 @@ namespace TalvaVio.Pages
 
                 // The four-argument constructor is (days, hours, minutes, seconds), so WaitTime is
                 // read as minutes; for example, 90 gives 1:30:00.
-                TimeSpan remainTimeTimeSpan = new TimeSpan(0, 0, _survey.WaitTime, 0);
-                predicted_wait_time.Text = TimeToStringConverter.FormatTime(remainTimeTimeSpan, true);
+                TimeSpan waitTimeSpan = new TimeSpan(0, 0, _survey.WaitTime, 0);
+                predicted_wait_time.Text = TimeToStringConverter.FormatTime(waitTimeSpan, true);
 
                 BindingContext = _circularProgressViewModel = new CircularProgressViewModel();
 
                 if (_survey.IsUpdate)
                 {
-                    _circularProgressViewModel.WaitTime = remainTimeTimeSpan;
+                    _circularProgressViewModel.WaitTime = waitTimeSpan;
                     _circularProgressViewModel.LoadState(_survey.RemainTime);
                 }
                 else
                 {
                     // EndDate is fixed only on a first visit. An update resumes from the stored
                     // RemainTime instead, so the countdown does not restart from the full wait.
-                    _survey.EndDate = DateTime.Now + remainTimeTimeSpan;
+                    _survey.EndDate = DateTime.Now + waitTimeSpan;
 
-                    _circularProgressViewModel.WaitTime = remainTimeTimeSpan;
-                    _circularProgressViewModel.LoadState(remainTimeTimeSpan);
+                    _circularProgressViewModel.WaitTime = waitTimeSpan;
+                    _circularProgressViewModel.LoadState(waitTimeSpan);
                 }
             }
             catch (Exception ex)
