@@ -10,7 +10,7 @@ namespace TalvaVio.Pages
     public partial class HospitalNotePage : BasePages.BasePage
     {
         Survey _survey;
-        SurveyAnswer _note1, _note2, _note3;
+        SurveyAnswer _hospitalNote, _injuryNote, _concernsNote;
 
         public HospitalNotePage(Survey data)
         {
@@ -21,9 +21,9 @@ namespace TalvaVio.Pages
 
             // The question ids 46, 66 and 65 tie each note to its survey question; changing them
             // files the answer under another question.
-            _note1 = new SurveyAnswer { Question = "Hospital Note", SurveyQuestionId = 46, IsFollowUp = true };
-            _note2 = new SurveyAnswer { Question = "Injury Note", SurveyQuestionId = 66, IsFollowUp = true };
-            _note3 = new SurveyAnswer { Question = "Concerns Note", SurveyQuestionId = 65, IsFollowUp = true };
+            _hospitalNote = new SurveyAnswer { Question = "Hospital Note", SurveyQuestionId = 46, IsFollowUp = true };
+            _injuryNote = new SurveyAnswer { Question = "Injury Note", SurveyQuestionId = 66, IsFollowUp = true };
+            _concernsNote = new SurveyAnswer { Question = "Concerns Note", SurveyQuestionId = 65, IsFollowUp = true };
         }
 
         public async void OnNextButtonClickedEvent(object sender, System.EventArgs e)
@@ -37,17 +37,17 @@ namespace TalvaVio.Pages
             {
                 // Answer and AppUIAnswer get the same cleaned text, at most 200 characters because
                 // each Editor has MaxLength 200.
-                _note1.Answer = _note1.AppUIAnswer = hospital_note.Text.RemoveSpecialsChars();
-                _note1.ModifierAnswerId = 20;
+                _hospitalNote.Answer = _hospitalNote.AppUIAnswer = hospital_note.Text.RemoveSpecialsChars();
+                _hospitalNote.ModifierAnswerId = 20;
                 // Replace rather than add, so returning to this page overwrites earlier notes
                 // instead of duplicating them.
-                _survey.ReplaceSurveyAnswer(_note1);
-                _note2.Answer = _note2.AppUIAnswer = injury_note.Text.RemoveSpecialsChars();
-                _note2.ModifierAnswerId = 20;
-                _survey.ReplaceSurveyAnswer(_note2);
-                _note3.Answer = _note3.AppUIAnswer = concerns_note.Text.RemoveSpecialsChars();
-                _note3.ModifierAnswerId = 20;
-                _survey.ReplaceSurveyAnswer(_note3);
+                _survey.ReplaceSurveyAnswer(_hospitalNote);
+                _injuryNote.Answer = _injuryNote.AppUIAnswer = injury_note.Text.RemoveSpecialsChars();
+                _injuryNote.ModifierAnswerId = 20;
+                _survey.ReplaceSurveyAnswer(_injuryNote);
+                _concernsNote.Answer = _concernsNote.AppUIAnswer = concerns_note.Text.RemoveSpecialsChars();
+                _concernsNote.ModifierAnswerId = 20;
+                _survey.ReplaceSurveyAnswer(_concernsNote);
                 await Navigation.PushAsync(new SummaryPage(_survey));
             }
             finally
