@@ -50,7 +50,7 @@ namespace TalvaVio.Pages
             progress_bar.Initialize();
             response = new SurveyAnswer();
             response.Question = "AllergiesDesc";
-            response.SurveyQuestionId = 27;
+            response.SurveyQuestionId = SurveyIds.Allergies;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_Allergies;
         }

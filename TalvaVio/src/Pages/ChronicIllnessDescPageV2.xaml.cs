@@ -41,7 +41,7 @@ namespace TalvaVio.Pages
             progress_bar.Initialize();
             response = new SurveyAnswer();
             response.Question = "ChronicIllnessDesc";
-            response.SurveyQuestionId = 18;
+            response.SurveyQuestionId = SurveyIds.MedHistory;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_MedicalHistory;
         }

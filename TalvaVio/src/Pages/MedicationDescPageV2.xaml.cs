@@ -55,7 +55,7 @@ namespace TalvaVio.Pages
 
             response = new SurveyAnswer();
             response.Question = "MedicationDesc";
-            response.SurveyQuestionId = 29;
+            response.SurveyQuestionId = SurveyIds.Medications;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_Medications;
         }

@@ -3,6 +3,7 @@ using TalvaVio.Models;
 using TalvaVio.Resources;
 using TalvaVio.Types;
 using TalvaVio.Views;
+using TalvaVioApi.Common.V1;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -48,7 +49,7 @@ namespace TalvaVio.Pages
             response.FollowUpTo = AppResources.SummaryPage_PainDetails;
             // Question 41 ties this answer to the pain type question. IsFollowUp and FollowUpTo
             // group it under pain details on the summary.
-            response.SurveyQuestionId = 41;
+            response.SurveyQuestionId = SurveyIds.PainType;
         }
 
         async void YesButtonClickedEvent()

@@ -4,6 +4,7 @@ using TalvaVio.Pages.TriagPages;
 using TalvaVio.Resources;
 using TalvaVio.Types;
 using TalvaVio.Views;
+using TalvaVioApi.Common.V1;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -43,7 +44,7 @@ namespace TalvaVio.Pages
             response.IsFollowUp = true;
             // Question 67 is the pain location question. It sits under pain details like the pain
             // type answer.
-            response.SurveyQuestionId = 67;
+            response.SurveyQuestionId = SurveyIds.PainLocation;
             response.FollowUpTo = AppResources.SummaryPage_PainDetails;
         }
 

@@ -5,6 +5,7 @@ using TalvaVio.Pages.TriagPages;
 using TalvaVio.Resources;
 using TalvaVio.Types;
 using TalvaVio.Views;
+using TalvaVioApi.Common.V1;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -47,7 +48,7 @@ namespace TalvaVio.Pages
                 var earlierRatingAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 34);
                 if (earlierRatingAnswer == null)
                 {
-                    earlierRatingAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == 42);
+                    earlierRatingAnswer = survey.SurveyAnswers.FirstOrDefault(x => x.SurveyQuestionId == SurveyIds.PainScale);
                 }
                 // A missing or non-numeric earlier rating leaves the view unrestricted, with no
                 // preselected value or limits.
@@ -90,7 +91,7 @@ namespace TalvaVio.Pages
                 response.Question = "Pain Rating";
                 response.IsFollowUp = true;
                 response.FollowUpTo = AppResources.SummaryPage_PainDetails;
-                response.SurveyQuestionId = 42;
+                response.SurveyQuestionId = SurveyIds.PainScale;
             }
         }
 
