@@ -57,7 +57,7 @@ namespace TalvaVio.Pages
                 {
                     var answer = _survey.ComplaintAnswers[index];
 
-                    if (answer.ComplaintId == 233 || answer.ComplaintId == 234)
+                    if (answer.ComplaintId == Survey.ReasonForVisitComplaintId || answer.ComplaintId == Survey.CategoriesComplaintId)
                     {
                         if (!string.IsNullOrWhiteSpace(Complaint))
                         {
