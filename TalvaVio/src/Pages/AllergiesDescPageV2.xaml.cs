@@ -291,7 +291,7 @@ namespace TalvaVio.Pages
                 string appUIAnswer = string.Join(",", AddedConditions.Select(x => x.Value));
                 response.Answer = answer;
                 response.AppUIAnswer = appUIAnswer;
-                response.ModifierAnswerId = 20;
+                response.ModifierAnswerId = (int)AvailableModifier.None;
                 survey.Allergy = new AllergyModel { Allergy = answer };
                 survey.ReplaceSurveyAnswer(response);
 

@@ -5,6 +5,7 @@ using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Pages.TriagPages;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -306,7 +307,7 @@ namespace TalvaVio.Pages
                 string appUIAnswer = string.Join(",", AddedConditions.Select(x => x.Value));
                 response.Answer = answer;
                 response.AppUIAnswer = appUIAnswer;
-                response.ModifierAnswerId = 20;
+                response.ModifierAnswerId = (int)AvailableModifier.None;
                 // Replacing the answer rather than adding it means returning to this step and
                 // pressing Next again leaves one medical-history answer.
                 survey.ReplaceSurveyAnswer(response);

@@ -1,6 +1,7 @@
 using TalvaVio.CustomComponents;
 using TalvaVio.Extensions;
 using TalvaVio.Models;
+using TalvaVio.Types;
 
 using Xamarin.Forms.Xaml;
 
@@ -38,15 +39,15 @@ namespace TalvaVio.Pages
                 // Answer and AppUIAnswer get the same cleaned text, at most 200 characters because
                 // each Editor has MaxLength 200.
                 _hospitalNote.Answer = _hospitalNote.AppUIAnswer = hospital_note.Text.RemoveSpecialsChars();
-                _hospitalNote.ModifierAnswerId = 20;
+                _hospitalNote.ModifierAnswerId = (int)AvailableModifier.None;
                 // Replace rather than add, so returning to this page overwrites earlier notes
                 // instead of duplicating them.
                 _survey.ReplaceSurveyAnswer(_hospitalNote);
                 _injuryNote.Answer = _injuryNote.AppUIAnswer = injury_note.Text.RemoveSpecialsChars();
-                _injuryNote.ModifierAnswerId = 20;
+                _injuryNote.ModifierAnswerId = (int)AvailableModifier.None;
                 _survey.ReplaceSurveyAnswer(_injuryNote);
                 _concernsNote.Answer = _concernsNote.AppUIAnswer = concerns_note.Text.RemoveSpecialsChars();
-                _concernsNote.ModifierAnswerId = 20;
+                _concernsNote.ModifierAnswerId = (int)AvailableModifier.None;
                 _survey.ReplaceSurveyAnswer(_concernsNote);
                 await Navigation.PushAsync(new SummaryPage(_survey));
             }

@@ -2,6 +2,7 @@ using TalvaVio.Extensions;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using TalvaVioApi.Common.V1;
 using Polly.Timeout;
 using System;
@@ -313,7 +314,7 @@ namespace TalvaVio.Pages
                 response.Answer = string.Join("_", AddedConditions.Select(x => x.Value));
                 response.AppUIAnswer = string.Join(",", AddedConditions.Select(x => x.Value));
 
-                response.ModifierAnswerId = 20;
+                response.ModifierAnswerId = (int)AvailableModifier.None;
                 // The medication answer is also written to survey.Allergy.
                 survey.Allergy = new AllergyModel() { Allergy = response.Answer };
                 // The answer is stored in the survey before navigating, so the next page gets the

@@ -56,7 +56,7 @@ namespace TalvaVio.Pages
             response.Answer = "Central";
             // All three location answers use modifier id 20, so only Answer and AppUIAnswer tell
             // them apart.
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // The answer is replaced before pushing the next page, so GenderPage sees the chosen
             // location. A second tap after returning overwrites it.
             survey.ReplaceSurveyAnswer(response);
@@ -70,7 +70,7 @@ namespace TalvaVio.Pages
             //Store result
             response.AppUIAnswer = AppResources.PainLocationPage_Peripheral;
             response.Answer = "Peripheral";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             //Move to next page
@@ -82,7 +82,7 @@ namespace TalvaVio.Pages
             //Store result
             response.AppUIAnswer = AppResources.PainLocationPage_NoneOfTheAboveIDoNotKnow;
             response.Answer = "Unknown";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             //Move to next page

@@ -2,6 +2,7 @@ using System;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using TalvaVio.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -45,7 +46,7 @@ namespace TalvaVio.Pages.ComplaintPages
         {
             response.AppUIAnswer = AppResources.Yes;
             response.Answer = "true";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // Both buttons fill and pass the same response object, so a later tap overwrites the
             // answer set by an earlier one.
             survey.ReplaceSurveyAnswer(response);
@@ -57,7 +58,7 @@ namespace TalvaVio.Pages.ComplaintPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             try
