@@ -40,9 +40,9 @@ namespace TalvaVio.Pages.RegistrationPages
             try
             {
 
-                var (KeyLatitude, KeyLongitude) = await LocationService.GetUserLocation();
+                var (longitude, latitude) = await LocationService.GetUserLocation();
 
-                var hospitals = await Services.GetHospitals(KeyLatitude, KeyLongitude);
+                var hospitals = await Services.GetHospitals(longitude, latitude);
                 // Only hospitals with an EffectiveDate are listed; the rest from the service are
                 // dropped.
                 Hospitals = new ObservableCollection<TalvaVioApi.Common.V1.HospitalModel>(hospitals.Where(x => x.EffectiveDate.HasValue));
