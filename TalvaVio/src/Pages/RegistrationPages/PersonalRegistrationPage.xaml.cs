@@ -85,15 +85,15 @@ namespace TalvaVio.Pages.RegistrationPages
             {
                 count++;
             }
-            var totalPars = new int[count];
-            for (int i = 0; i < totalPars.Length; i++)
+            var sectionParts = new int[count];
+            for (int i = 0; i < sectionParts.Length; i++)
             {
                 // The first part is 15 wide and every other part is 20. With 3 steps the parts are
                 // 15, 20, 20.
-                totalPars[i] = i == 0 ? 15 : 20;
+                sectionParts[i] = i == 0 ? 15 : 20;
             }
 
-            ProgressBarView.SectionPartDefinitions[ProgressBarSection.Registration] = totalPars;
+            ProgressBarView.SectionPartDefinitions[ProgressBarSection.Registration] = sectionParts;
             // This step's index is zero-based, so step 0 shows one part as active.
             progress_bar.ActiveSectionPartsCount = _registrationConfigListIndex + 1;
 
@@ -570,8 +570,8 @@ namespace TalvaVio.Pages.RegistrationPages
                 // Age in whole years is the number of days lived added to year 1, minus one. About
                 // 6,575 days (18 years) lands in year 19, so Age becomes 18. This avoids checking
                 // whether the birthday has passed this year.
-                var minAge = DateTime.MinValue.AddDays(DateTime.Now.Subtract(dob).Days);
-                _survey.Age = minAge.Year - 1;
+                var ageAsDate = DateTime.MinValue.AddDays(DateTime.Now.Subtract(dob).Days);
+                _survey.Age = ageAsDate.Year - 1;
                 _survey.Visitor.DateOfBirth = dob;
             }
 
@@ -679,20 +679,20 @@ namespace TalvaVio.Pages.RegistrationPages
             if (OhipField.IsVisible && !string.IsNullOrWhiteSpace(_survey.Visitor.OHIP))
             {
                 // Insert dashes into health card number
-                var result = Regex.Replace(_survey.Visitor.OHIP, @"(\S{4})(\S{3})(\S{3})(\S{2})", "$1-$2-$3-$4").Split('-');
+                var cardParts = Regex.Replace(_survey.Visitor.OHIP, @"(\S{4})(\S{3})(\S{3})(\S{2})", "$1-$2-$3-$4").Split('-');
 
-                if (result.Any())
+                if (cardParts.Any())
                 {
-                    card_1.Text = result[0];
-                    if (result.Length > 1)
+                    card_1.Text = cardParts[0];
+                    if (cardParts.Length > 1)
                     {
-                        card_2.Text = result[1];
-                        if (result.Length > 2)
+                        card_2.Text = cardParts[1];
+                        if (cardParts.Length > 2)
                         {
-                            card_3.Text = result[2];
-                            if (result.Length > 3)
+                            card_3.Text = cardParts[2];
+                            if (cardParts.Length > 3)
                             {
-                                card_4.Text = result[3];
+                                card_4.Text = cardParts[3];
                             }
                         }
                     }
@@ -722,7 +722,7 @@ namespace TalvaVio.Pages.RegistrationPages
         {
             List<RegistrationConfigListValue> registrationConfigItemList = null;
 
-            void LoaField(TalvaVio.ViewModels.RegistrationFieldViewModel field, string fieldName)
+            void LoadField(TalvaVio.ViewModels.RegistrationFieldViewModel field, string fieldName)
             {
                 // Names are matched ignoring case. A field missing from this step's list is hidden
                 // and keeps its previous IsRequired value.
@@ -743,19 +743,19 @@ namespace TalvaVio.Pages.RegistrationPages
                 registrationConfigItemList = JsonConvert.DeserializeObject<List<RegistrationConfigListValue>>(registrationConfigItem.Value);
             }
 
-            LoaField(FirstNameField, "FirstName");
-            LoaField(LastNameField, "LastName");
-            LoaField(PhoneField, "Phone");
-            LoaField(AddressField, "AddressLine1");
-            LoaField(PostalCodeField, "PostalCode");
-            LoaField(DobField, "DOB");
-            LoaField(EmailField, "Email");
-            LoaField(EmergencyContactFirstNameField, "EmergencyContactFirstName");
-            LoaField(EmergencyContactLastNameField, "EmergencyContactLastName");
-            LoaField(EmergencyContactPhoneField, "EmergencyContactPhone");
-            LoaField(EmergencyContactEmailField, "EmergencyContactEmail");
-            LoaField(FamilyPhysicianField, "FamilyPhysician");
-            LoaField(OhipField, "OHIP");
+            LoadField(FirstNameField, "FirstName");
+            LoadField(LastNameField, "LastName");
+            LoadField(PhoneField, "Phone");
+            LoadField(AddressField, "AddressLine1");
+            LoadField(PostalCodeField, "PostalCode");
+            LoadField(DobField, "DOB");
+            LoadField(EmailField, "Email");
+            LoadField(EmergencyContactFirstNameField, "EmergencyContactFirstName");
+            LoadField(EmergencyContactLastNameField, "EmergencyContactLastName");
+            LoadField(EmergencyContactPhoneField, "EmergencyContactPhone");
+            LoadField(EmergencyContactEmailField, "EmergencyContactEmail");
+            LoadField(FamilyPhysicianField, "FamilyPhysician");
+            LoadField(OhipField, "OHIP");
 
             // Next is enabled only after visibility has been set, so validation never runs against
             // fields that are still default.
@@ -955,12 +955,12 @@ namespace TalvaVio.Pages.RegistrationPages
                     return;
                 }
 
-                var curConfigListIndex = _registrationConfigListIndex + 1;
+                var nextConfigListIndex = _registrationConfigListIndex + 1;
                 // A null config list makes this comparison false, so the flow goes straight to the
                 // age check.
-                if (curConfigListIndex < _registrationConfigList?.Count)
+                if (nextConfigListIndex < _registrationConfigList?.Count)
                 {
-                    await Navigation.PushAsync(new PersonalRegistrationPage(_survey, curConfigListIndex));
+                    await Navigation.PushAsync(new PersonalRegistrationPage(_survey, nextConfigListIndex));
                 }
                 else
                 {
