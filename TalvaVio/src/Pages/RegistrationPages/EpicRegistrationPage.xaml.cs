@@ -22,14 +22,14 @@ namespace TalvaVio.Pages.RegistrationPages
         {            
             survey = data;
 
-            var epicRegistrationPage = new BinaryView()
+            var binaryView = new BinaryView()
             {
                 QuestionText = AppResources.EpicRegistrationPage_DoYouHaveEpicMyChartAccount,
             };
-            epicRegistrationPage.OnYesButtonClicked += YesButtonClickedEvent;
-            epicRegistrationPage.OnNoButtonClicked += NoButtonClickedEvent;
+            binaryView.OnYesButtonClicked += YesButtonClickedEvent;
+            binaryView.OnNoButtonClicked += NoButtonClickedEvent;
 
-            Content = CreateGridWithProgressBarAndContent(epicRegistrationPage, ProgressBarSection.Registration, 1);
+            Content = CreateGridWithProgressBarAndContent(binaryView, ProgressBarSection.Registration, 1);
         }
 
 
@@ -40,13 +40,13 @@ namespace TalvaVio.Pages.RegistrationPages
             try
             {
                 var callbackUrl = $"callback{Uri.SchemeDelimiter}com.talvavio";
-                var reponseType = "code";
+                var responseType = "code";
                 var clientId = "YOUR_EPIC_CLIENT_ID";
                 // A fresh state is made for each sign-in attempt so a callback can only match the
                 // request that produced it.
                 var state = CreateState();
 
-                var args = $"?response_type={reponseType}&redirect_uri={HttpUtility.UrlEncode(callbackUrl)}&client_id={clientId}&state={state}";
+                var args = $"?response_type={responseType}&redirect_uri={HttpUtility.UrlEncode(callbackUrl)}&client_id={clientId}&state={state}";
                 var epicAuthenticationUrl = $"https://apporchard.epic.com/interconnect-aocurprd-oauth/oauth2/authorize{args}";
 
                 var tokenResult = await WebAuthenticator.AuthenticateAsync(new Uri(epicAuthenticationUrl), new Uri(callbackUrl));
