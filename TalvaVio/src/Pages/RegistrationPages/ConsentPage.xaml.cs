@@ -69,7 +69,7 @@ namespace TalvaVio.Pages.RegistrationPages
             // load up HTML content for webviews
             string consent_html = _survey.HospitalConfig?.FirstOrDefault(x => x.Key == "ConsentHTML")?.Value;
             // When this key is missing or blank, the language resource text is used below.
-            string agree_checkbox = _survey.HospitalConfig?.FirstOrDefault(x => x.Key == "ConsentSignature")?.Value;
+            string agree_checkbox_text = _survey.HospitalConfig?.FirstOrDefault(x => x.Key == "ConsentSignature")?.Value;
 
             consent_webview1.Source = new HtmlWebViewSource
             {
@@ -79,9 +79,9 @@ namespace TalvaVio.Pages.RegistrationPages
             // research agree checkbox, 
             // if nothing is coming from the API use the language resource
 
-            research_checkbox_text.Text = string.IsNullOrWhiteSpace(agree_checkbox) ?
+            research_checkbox_text.Text = string.IsNullOrWhiteSpace(agree_checkbox_text) ?
                                           AppResources.ConsentPage_ReadUnderstandAgree :
-                                          agree_checkbox;
+                                          agree_checkbox_text;
 
             // Chest Pain Consent Webview-2
             consent_html = _survey.HospitalConfig?.FirstOrDefault(x => x.Key == "ConsentChestPainHTML")?.Value;
@@ -112,7 +112,7 @@ namespace TalvaVio.Pages.RegistrationPages
 
             // Only text that bool.TryParse accepts as true ("true" in any case) shows screening. A
             // missing key or any other value goes to the complaint form.
-            if (bool.TryParse(screening_visible, out bool val) && val)
+            if (bool.TryParse(screening_visible, out bool isScreeningVisible) && isScreeningVisible)
             {
                 // screening visible
                 try
