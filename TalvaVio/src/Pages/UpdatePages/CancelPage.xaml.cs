@@ -49,13 +49,13 @@ namespace TalvaVio.Pages.UpdatePages
             }
         }
 
-        void SetIsNextButtonEnabled()
+        void SetIsCancelButtonEnabled()
         {
             cancel_button.IsImageButtonEnabled = agree_checkbox.IsChecked;
         }
         void OnAgreeCheckBoxCheckedChanged(object sender, CheckedChangedEventArgs e)
         {
-            SetIsNextButtonEnabled();
+            SetIsCancelButtonEnabled();
         }
 
         void OnAgreeCheckBoxTapped(object sender, EventArgs e)
@@ -66,7 +66,7 @@ namespace TalvaVio.Pages.UpdatePages
             {
                 checkBox.IsChecked = !checkBox.IsChecked;
             }
-            SetIsNextButtonEnabled();
+            SetIsCancelButtonEnabled();
         }
 
     }
