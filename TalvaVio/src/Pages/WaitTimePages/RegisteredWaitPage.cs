@@ -22,11 +22,11 @@ namespace TalvaVio.Pages.WaitTimePages
             predicted_wait_time.Text = data.WaitTime.ToString();
             BindingContext = new CircularProgressViewModel();
 
-            var circle = (CircularProgressViewModel)BindingContext;
+            var viewModel = (CircularProgressViewModel)BindingContext;
             // TimeSpan(0, 0, WaitTime, 1) is WaitTime minutes plus one second, so a wait of 45
             // gives 00:45:01.
             EndDate = DateTime.Now + new TimeSpan(0, 0, data.WaitTime, 1);
-            circle.LoadState(new TimeSpan(0, 0, data.WaitTime,1));
+            viewModel.LoadState(new TimeSpan(0, 0, data.WaitTime,1));
             ((CircularProgressViewModel)BindingContext).WaitTime = new TimeSpan(0, 0, data.WaitTime, 1);
         }
 
