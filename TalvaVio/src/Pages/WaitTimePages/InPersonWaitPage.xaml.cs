@@ -49,8 +49,8 @@ namespace TalvaVio.Pages.WaitTimePages
                 if (survey.IsUpdate)
                 {
                     // if this is an update, we need to reset the wait time and loadstate
-                    DateTime endTime = survey.UpdateStart;
-                    TimeSpan remainTime = DateTime.Now - endTime;
+                    DateTime updateStart = survey.UpdateStart;
+                    TimeSpan timeSinceUpdateStart = DateTime.Now - updateStart;
                     // The total stays the original predicted wait, while the ring resumes from the
                     // remaining time saved before leaving for the update pages. EndDate is not
                     // recomputed here, so survey.EndDate keeps the value set when the visit began.
@@ -155,11 +155,11 @@ namespace TalvaVio.Pages.WaitTimePages
             // be changed on the main thread.
             Device.BeginInvokeOnMainThread(() =>
             {
-                var msg = new Label()
+                var notificationLabel = new Label()
                 {
                     Text = $"Notification Received:\nTitle: {title}\nMessage: {message}"
                 };
-                container.Children.Add(msg);
+                container.Children.Add(notificationLabel);
             });
         }
 
