@@ -53,7 +53,7 @@ namespace TalvaVio.Pages.UpdatePages
             };
             choiceView.OnYesButtonClicked += ImprovedButtonClickedEvent;
             choiceView.OnNoButtonClicked += WorsenedButtonClickedEvent;
-            choiceView.OnUnkownButtonClicked += UnkownButtonClickedEvent;
+            choiceView.OnUnkownButtonClicked += UnchangedButtonClickedEvent;
             Content = choiceView;
         }
 
@@ -91,7 +91,7 @@ namespace TalvaVio.Pages.UpdatePages
         /// bottom answer chosen.
         /// Save Answer, and show the changed complaints page for updates, otherwise the pain description page.
         /// </summary>
-        public async void UnkownButtonClickedEvent()
+        public async void UnchangedButtonClickedEvent()
         {
             response.AppUIAnswer = AppResources.ConditionPage_Unchanged;
             response.Answer = "unchanged";
