@@ -8,6 +8,7 @@ using TalvaVio.Pages.TriagPages;
 using TalvaVio.Pages.BasePages;
 using FFImageLoading.Svg.Forms;
 using TalvaVio.Models;
+using TalvaVio.Types;
 
 namespace TalvaVio.Pages.RegistrationPages
 {
@@ -80,7 +81,7 @@ namespace TalvaVio.Pages.RegistrationPages
         {
             response.Answer = (sender as ImageButtonV2).ButtonText;
             response.AppUIAnswer = (sender as ImageButtonV2).ButtonText;
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // Replacing rather than adding keeps a single vaccination answer when the user comes
             // back and taps again.
             survey.ReplaceSurveyAnswer(response);

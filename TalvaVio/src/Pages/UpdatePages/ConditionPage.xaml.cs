@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 using TalvaVio.Resources;
 using TalvaVio.Models;
 using TalvaVio.Pages.ComplaintPages;
+using TalvaVio.Types;
 
 namespace TalvaVio.Pages.UpdatePages
 {
@@ -67,7 +68,7 @@ namespace TalvaVio.Pages.UpdatePages
             response.Answer = "improved";
             // All three choices send the same modifier id. Only Answer and AppUIAnswer tell them
             // apart.
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // Replacing the answer rather than adding one keeps a single condition answer when the
             // user taps again.
             survey.ReplaceSurveyAnswer(response);
@@ -82,7 +83,7 @@ namespace TalvaVio.Pages.UpdatePages
         {
             response.AppUIAnswer = AppResources.ConditionPage_Worsened;
             response.Answer = "worsened";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new SeverityPage(survey));
         }
@@ -95,7 +96,7 @@ namespace TalvaVio.Pages.UpdatePages
         {
             response.AppUIAnswer = AppResources.ConditionPage_Unchanged;
             response.Answer = "unchanged";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             // The constructor always sets IsUpdate, so from this page the branch leads to the
             // changed-complaints step.
