@@ -139,8 +139,7 @@ namespace TalvaVio.Pages.IntroPages
             {
                 using (var reader = new System.IO.StreamReader(stream))
                 {
-                    var content = await reader.ReadToEndAsync();
-                    return content;
+                    return await reader.ReadToEndAsync();
                 }
             }
         }

@@ -119,11 +119,10 @@ namespace TalvaVio.Pages.WaitTimePages
         private async void UpdateClickedEvent(object sender, EventArgs e)
         {
             // transition the user to the update pages 
-            var remainTime = survey.EndDate - DateTime.Now;
             // Remaining time is measured against the stored end, e.g. an end of 14:30 at 14:10
             // gives 20 minutes. It turns negative once the end has passed. The update branch of
             // the constructor reloads the ring from this value.
-            survey.RemainTime = remainTime;
+            survey.RemainTime = survey.EndDate - DateTime.Now;
             // This restores the id captured at construction before the survey is handed to the
             // update pages.
             survey.VisitorUId = visitorUId;
