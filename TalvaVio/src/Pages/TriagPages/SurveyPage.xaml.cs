@@ -208,14 +208,14 @@ namespace TalvaVio.Pages.TriagPages
             stack.Children.Add(innerYesStack);
             // The GroupName carries the question id, which the change handler parses back with
             // Convert.ToInt32.
-            var yesCheckBox = new CustomRadioButton() { GroupName = question.Id.ToString(), Value = true, Content = TalvaVio.Resources.AppResources.Yes };
-            yesCheckBox.CheckedChanged += OnRadioButtonCheckedChanged;
-            innerYesStack.Children.Add(yesCheckBox);
+            var yesRadioButton = new CustomRadioButton() { GroupName = question.Id.ToString(), Value = true, Content = TalvaVio.Resources.AppResources.Yes };
+            yesRadioButton.CheckedChanged += OnRadioButtonCheckedChanged;
+            innerYesStack.Children.Add(yesRadioButton);
             CreateSubQuestionsView(innerYesStack, question.Id);
 
-            var noCheckBox = new CustomRadioButton() { GroupName = question.Id.ToString(), Value = false, Content = TalvaVio.Resources.AppResources.No };
-            noCheckBox.CheckedChanged += OnRadioButtonCheckedChanged;
-            stack.Children.Add(noCheckBox);
+            var noRadioButton = new CustomRadioButton() { GroupName = question.Id.ToString(), Value = false, Content = TalvaVio.Resources.AppResources.No };
+            noRadioButton.CheckedChanged += OnRadioButtonCheckedChanged;
+            stack.Children.Add(noRadioButton);
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace TalvaVio.Pages.TriagPages
             {
                 // An option named "Other", in any case, gets its own stack so the follow-ups whose
                 // label contains "Other" can sit directly under it.
-                bool isDisplayingOptionChangeHandled = String.Compare(value, "Other", StringComparison.OrdinalIgnoreCase) == 0;
+                bool isOtherOption = String.Compare(value, "Other", StringComparison.OrdinalIgnoreCase) == 0;
 
                 StackLayout rootStack = new StackLayout
                 {
@@ -344,7 +344,7 @@ namespace TalvaVio.Pages.TriagPages
                 };
                 rootStack.Children.Add(responseLabel);
 
-                if (isDisplayingOptionChangeHandled)
+                if (isOtherOption)
                 {
                     // Create our own stack
                     StackLayout mainStack = new StackLayout();
@@ -359,7 +359,7 @@ namespace TalvaVio.Pages.TriagPages
                                 question.Id,
                                 x => x.Label.IndexOf("Other", StringComparison.OrdinalIgnoreCase) > -1);
 
-                    if (subQuestionsView != null && isDisplayingOptionChangeHandled)
+                    if (subQuestionsView != null && isOtherOption)
                         subQuestionsView.StyleId = $"{question.Id}_Other";
                 }
                 else
@@ -393,9 +393,9 @@ namespace TalvaVio.Pages.TriagPages
                 };
                 stackLayout.Children.Add(innerStackLayout);
 
-                CustomRadioButton checkBox = new CustomRadioButton() { GroupName = question.Id.ToString(), Value = value, Content = value };
-                checkBox.CheckedChanged += OnRadioButtonCheckedChanged;
-                innerStackLayout.Children.Add(checkBox);
+                CustomRadioButton radioButton = new CustomRadioButton() { GroupName = question.Id.ToString(), Value = value, Content = value };
+                radioButton.CheckedChanged += OnRadioButtonCheckedChanged;
+                innerStackLayout.Children.Add(radioButton);
 
                 if (question.AnswerTypeId == ChestPainTypeAnswerTypeId)
                 {
@@ -515,8 +515,8 @@ namespace TalvaVio.Pages.TriagPages
 
         private void OnRadioButtonCheckedChanged(object sender, CheckedChangedEventArgs e)
         {
-            RadioButton checkBox = (RadioButton)sender;
-            int surveyQuestionId = Convert.ToInt32(checkBox.GroupName);
+            RadioButton radioButton = (RadioButton)sender;
+            int surveyQuestionId = Convert.ToInt32(radioButton.GroupName);
 
             QuestionModel question = _questions.FirstOrDefault(x => x.Id == surveyQuestionId);
             if (question == null)
@@ -542,7 +542,7 @@ namespace TalvaVio.Pages.TriagPages
 
             // A bool Value marks the Yes/No pair; string values come from the chest pain radio
             // lists.
-            if (checkBox.Value is Boolean radioButtonValue)
+            if (radioButton.Value is Boolean radioButtonValue)
             {
                 if (surveyAnswer != null)
                 {
@@ -559,7 +559,7 @@ namespace TalvaVio.Pages.TriagPages
             }
             else
             {
-                string radioButtonStringValue = checkBox.Value as string;
+                string radioButtonStringValue = radioButton.Value as string;
                 if (radioButtonStringValue != null)
                 {
                     if (surveyAnswer != null)
@@ -768,19 +768,19 @@ namespace TalvaVio.Pages.TriagPages
                     }
                     else if (question.AnswerType == AnswerType.Bit)
                     {
-                        StackLayout yooptionsStack = (StackLayout)questionStack.Children[1];
+                        StackLayout yesNoStack = (StackLayout)questionStack.Children[1];
 
-                        CustomRadioButton yesCheckbox = (CustomRadioButton)((StackLayout)yooptionsStack.Children[0]).Children[0];
-                        if (yesCheckbox.IsChecked)
+                        CustomRadioButton yesRadioButton = (CustomRadioButton)((StackLayout)yesNoStack.Children[0]).Children[0];
+                        if (yesRadioButton.IsChecked)
                         {
-                            OnRadioButtonCheckedChanged(yesCheckbox, new CheckedChangedEventArgs(yesCheckbox.IsChecked));
+                            OnRadioButtonCheckedChanged(yesRadioButton, new CheckedChangedEventArgs(yesRadioButton.IsChecked));
                         }
                         else
                         {
-                            CustomRadioButton noCheckbox = (CustomRadioButton)yooptionsStack.Children[1];
-                            if (noCheckbox.IsChecked)
+                            CustomRadioButton noRadioButton = (CustomRadioButton)yesNoStack.Children[1];
+                            if (noRadioButton.IsChecked)
                             {
-                                OnRadioButtonCheckedChanged(noCheckbox, new CheckedChangedEventArgs(noCheckbox.IsChecked));
+                                OnRadioButtonCheckedChanged(noRadioButton, new CheckedChangedEventArgs(noRadioButton.IsChecked));
                             }
                         }
                     }
