@@ -148,9 +148,9 @@ namespace TalvaVio.Pages.TriagPages
                                 SurveyQuestionId = ScreeningQuestions.Questions[i].Id,
                                 ModifierAnswerId = 20
                             });
-                        var orderRow = new RowDefinition();
-                        orderRow.Height = GridLength.Auto;
-                        ScreeningGrid.RowDefinitions.Add(orderRow);
+                        var questionRow = new RowDefinition();
+                        questionRow.Height = GridLength.Auto;
+                        ScreeningGrid.RowDefinitions.Add(questionRow);
                         CustomComponents.CustomRadioButton radioButtonYes = new CustomComponents.CustomRadioButton()
                         {
                             HorizontalOptions = LayoutOptions.Center,
@@ -197,9 +197,9 @@ namespace TalvaVio.Pages.TriagPages
                                     SurveyQuestionId = ScreeningQuestions.Questions[i].Id + 1,
                                     ModifierAnswerId = 20
                                 });
-                            var orderRow2 = new RowDefinition();
-                            orderRow2.Height = GridLength.Auto;
-                            ScreeningGrid.RowDefinitions.Add(orderRow2);
+                            var countryLabelRow = new RowDefinition();
+                            countryLabelRow.Height = GridLength.Auto;
+                            ScreeningGrid.RowDefinitions.Add(countryLabelRow);
                             var countryLabel = new Label()
                             {
                                 Text = AppResources.SymptomsPage_Countries,
@@ -214,9 +214,9 @@ namespace TalvaVio.Pages.TriagPages
                             currentRow++;
                             ScreeningGrid.Children.Add(countryLabel);
 
-                            var orderRow3 = new RowDefinition();
-                            orderRow3.Height = GridLength.Auto;
-                            ScreeningGrid.RowDefinitions.Add(orderRow3);
+                            var pickerRow = new RowDefinition();
+                            pickerRow.Height = GridLength.Auto;
+                            ScreeningGrid.RowDefinitions.Add(pickerRow);
                             // Hidden until Yes is chosen for the owning question.
                             Picker picker = new Picker
                             {
@@ -230,13 +230,13 @@ namespace TalvaVio.Pages.TriagPages
                             Grid.SetColumnSpan(picker, 3);                         
                             currentRow++;
                             ScreeningGrid.Children.Add(picker);
-                            var orderRow4 = new RowDefinition();
-                            orderRow4.Height = GridLength.Auto;
-                            ScreeningGrid.RowDefinitions.Add(orderRow4);
+                            var countriesFrameRow = new RowDefinition();
+                            countriesFrameRow.Height = GridLength.Auto;
+                            ScreeningGrid.RowDefinitions.Add(countriesFrameRow);
 
                                 // The inner grid holds one row per chosen country: a remove button
                                 // in column 0 and the country name in column 1.
-                                Frame single_frame = new Frame()
+                                Frame countriesFrame = new Frame()
                                 {
                                     StyleClass = new[] { "FrameLayout" },
                                     Margin = 10,
@@ -260,14 +260,14 @@ namespace TalvaVio.Pages.TriagPages
                                         },
                                     }
                                 };
-                            Grid.SetRow(single_frame, currentRow);
-                            Grid.SetColumn(single_frame, 0);
-                            Grid.SetColumnSpan(single_frame, 3);
+                            Grid.SetRow(countriesFrame, currentRow);
+                            Grid.SetColumn(countriesFrame, 0);
+                            Grid.SetColumnSpan(countriesFrame, 3);
                             currentRow++;
-                            ScreeningGrid.Children.Add(single_frame);
+                            ScreeningGrid.Children.Add(countriesFrame);
                             // The inner grid is stored directly so the handlers don't have to
                             // unwrap the Frame and ScrollView again.
-                            CountriesPicker.Add((picker, (Grid)((ScrollView)single_frame.Content).Content, single_frame));
+                            CountriesPicker.Add((picker, (Grid)((ScrollView)countriesFrame.Content).Content, countriesFrame));
                         }
                     }
                 }
@@ -281,13 +281,13 @@ namespace TalvaVio.Pages.TriagPages
         /// </summary>
         public async void OnPickerIndexChangedEvent(object sender, System.EventArgs args)
         {
-            foreach(var frame in CountriesPicker)
+            foreach(var countrySection in CountriesPicker)
             {
-                if (((Picker)sender) == frame.Picker)
+                if (((Picker)sender) == countrySection.Picker)
                 {
                     var rowDef = new RowDefinition();
                     rowDef.Height = GridLength.Auto;
-                    frame.Grid.RowDefinitions.Add(rowDef);
+                    countrySection.Grid.RowDefinitions.Add(rowDef);
                     ImageButton removeBtn = new ImageButton
                     {
                         BackgroundColor = Color.Transparent,
@@ -302,7 +302,7 @@ namespace TalvaVio.Pages.TriagPages
                     Grid.SetColumn(removeBtn, 0);
                     // The new row is always the last one, so its index is Count - 1. For example,
                     // the third country goes into row 2.
-                    Grid.SetRow(removeBtn, frame.Grid.RowDefinitions.Count - 1);
+                    Grid.SetRow(removeBtn, countrySection.Grid.RowDefinitions.Count - 1);
 
                     Label label = new Label()
                     {
@@ -311,18 +311,18 @@ namespace TalvaVio.Pages.TriagPages
                         LineBreakMode = LineBreakMode.WordWrap,
                     };
                     Grid.SetColumn(label, 1);
-                    Grid.SetRow(label, frame.Grid.RowDefinitions.Count - 1);
+                    Grid.SetRow(label, countrySection.Grid.RowDefinitions.Count - 1);
 
                     // Button first and label second keeps the child order as pairs. The button is
                     // at the even index and the label at the odd one.
-                    frame.Grid.Children.Add(removeBtn);
-                    frame.Grid.Children.Add(label);
+                    countrySection.Grid.Children.Add(removeBtn);
+                    countrySection.Grid.Children.Add(label);
                     
-                    var lastChild = frame.Grid.Children.Last();
+                    var lastChild = countrySection.Grid.Children.Last();
                     // The short delay gives layout time to place the new child before the scroll
                     // asks for its position.
                     await Task.Delay(10);
-                    await ((ScrollView)frame.Grid.Parent).ScrollToAsync(lastChild, ScrollToPosition.MakeVisible,true);
+                    await ((ScrollView)countrySection.Grid.Parent).ScrollToAsync(lastChild, ScrollToPosition.MakeVisible,true);
 
                 }
             }
@@ -334,31 +334,31 @@ namespace TalvaVio.Pages.TriagPages
         /// </summary>
         public void RemoveCountryClickedEvent(object sender, System.EventArgs args)
         {
-            foreach (var replacement in CountriesPicker)
+            foreach (var countrySection in CountriesPicker)
             {
-                for (int i = 0; i < replacement.Grid.Children.Count; i++)
+                for (int i = 0; i < countrySection.Grid.Children.Count; i++)
                 {
-                    if (((ImageButton)sender) == replacement.Grid.Children[i])
+                    if (((ImageButton)sender) == countrySection.Grid.Children[i])
                     {
                         int row = 0;
                         // Steps over pairs. j is a button index and j + 1 is its label, and the
                         // removed pair at i and i + 1 is skipped.
-                        for (int j = 0; j < replacement.Grid.Children.Count; j = j + 2)
+                        for (int j = 0; j < countrySection.Grid.Children.Count; j = j + 2)
                         {
                             if (j != i && j != i + 1)
                             {
-                                Grid.SetRow(replacement.Grid.Children[j], row);
-                                Grid.SetRow(replacement.Grid.Children[j + 1], row);
+                                Grid.SetRow(countrySection.Grid.Children[j], row);
+                                Grid.SetRow(countrySection.Grid.Children[j + 1], row);
                                 row++;
                             }
                         }
                         // Removing at i twice is intentional. After the button goes, the label
                         // shifts down into index i.
-                        replacement.Grid.Children.Remove(replacement.Grid.Children[i]);
-                        replacement.Grid.Children.Remove(replacement.Grid.Children[i]);
+                        countrySection.Grid.Children.Remove(countrySection.Grid.Children[i]);
+                        countrySection.Grid.Children.Remove(countrySection.Grid.Children[i]);
                         // After renumbering, the last row is always empty, so dropping it keeps
                         // one row per remaining country.
-                        replacement.Grid.RowDefinitions.RemoveAt(replacement.Grid.RowDefinitions.Count - 1);
+                        countrySection.Grid.RowDefinitions.RemoveAt(countrySection.Grid.RowDefinitions.Count - 1);
                         return;
                     }
                 }
