@@ -18,8 +18,8 @@ namespace TalvaVio.Pages.TriagPages
         /// saved on a single Next press.
         /// </summary>
         private Survey survey;
-        private SurveyAnswer response1;
-        private SurveyAnswer response2;
+        private SurveyAnswer reasonResponse;
+        private SurveyAnswer dateResponse;
         private CalenderView calenderView;
 
         public ERDescPage(Survey data)
@@ -33,34 +33,34 @@ namespace TalvaVio.Pages.TriagPages
             this.Content = calenderView;
 
             // Both answers share the same FollowUpTo, so they carry the same follow-up label.
-            response1 = new SurveyAnswer();
-            response1.IsFollowUp = true;
-            response1.FollowUpTo = AppResources.SummaryPage_ER;
-            response1.Question = "ERDesc Why";
-            response1.SurveyQuestionId = 21;
+            reasonResponse = new SurveyAnswer();
+            reasonResponse.IsFollowUp = true;
+            reasonResponse.FollowUpTo = AppResources.SummaryPage_ER;
+            reasonResponse.Question = "ERDesc Why";
+            reasonResponse.SurveyQuestionId = 21;
 
-            response2 = new SurveyAnswer();
-            response2.IsFollowUp = true;
-            response2.FollowUpTo = AppResources.SummaryPage_ER;
-            response2.Question = "ERDesc When";
-            response2.SurveyQuestionId = 22;
+            dateResponse = new SurveyAnswer();
+            dateResponse.IsFollowUp = true;
+            dateResponse.FollowUpTo = AppResources.SummaryPage_ER;
+            dateResponse.Question = "ERDesc When";
+            dateResponse.SurveyQuestionId = 22;
         }
 
         public async void NextButtonClickedEvent()
         {
             // The reason text is cleaned with RemoveSpecialsChars before it is stored.
-            response1.Answer = response1.AppUIAnswer = calenderView.getAnswer1().RemoveSpecialsChars();
-            response1.ModifierAnswerId = 20;
-            survey.ReplaceSurveyAnswer(response1);
+            reasonResponse.Answer = reasonResponse.AppUIAnswer = calenderView.getAnswer1().RemoveSpecialsChars();
+            reasonResponse.ModifierAnswerId = 20;
+            survey.ReplaceSurveyAnswer(reasonResponse);
 
             // The date is stored with ToShortDateString, so the stored text follows the device's
             // current culture format.
-            response2.Answer = calenderView.getAnswer2().ToShortDateString();
-            response2.AppUIAnswer = calenderView.getAnswer2().ToShortDateString();
-            response2.ModifierAnswerId = 20;
+            dateResponse.Answer = calenderView.getAnswer2().ToShortDateString();
+            dateResponse.AppUIAnswer = calenderView.getAnswer2().ToShortDateString();
+            dateResponse.ModifierAnswerId = 20;
             // Both answers are saved before navigation, so SurgeryPage receives the survey with
             // questions 21 and 22 already set.
-            survey.ReplaceSurveyAnswer(response2);
+            survey.ReplaceSurveyAnswer(dateResponse);
 
             await Navigation.PushAsync(new SurgeryPage(survey));
         }
