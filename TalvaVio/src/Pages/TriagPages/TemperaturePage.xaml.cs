@@ -103,8 +103,8 @@ namespace TalvaVio.Pages.TriagPages
                 return;
             }
 
-            double num;
-            if (!double.TryParse(answer.Text, out num))
+            double temperature;
+            if (!double.TryParse(answer.Text, out temperature))
             {
                 // Doesn't parse to a double
                 answer.Text = answer.Text.Substring(0, answer.Text.Length - 1);
