@@ -47,7 +47,7 @@ namespace TalvaVio.Pages.TriagPages
             // text parses as a number.
             response.Answer = textboxView.getAnswer();
             response.AppUIAnswer = textboxView.getAnswer();
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new FeverPage(survey));
         }

@@ -45,7 +45,7 @@ namespace TalvaVio.Pages.TriagPages
             // Answer holds a fixed value ("true", "false", "Unknown"), while AppUIAnswer holds
             // localized display text.
             response.Answer = "true";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new AllergiesDescPageV2(survey));
         }
@@ -54,7 +54,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new MedicationPage(survey));
         }
@@ -63,7 +63,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.Unknown;
             response.Answer = "Unknown";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new MedicationPage(survey));
         }

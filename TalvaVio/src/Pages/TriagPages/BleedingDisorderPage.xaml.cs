@@ -47,7 +47,7 @@ namespace TalvaVio.Pages.TriagPages
 		{
 			response.AppUIAnswer = AppResources.BleedingDisorderPage_BloodDyscrasia;
 			response.Answer = "Blood Dyscrasia";
-			response.ModifierAnswerId = 20;
+			response.ModifierAnswerId = (int)AvailableModifier.None;
 			// One answer object is reused, so answering again after navigating back replaces the
 			// earlier answer rather than adding a second.
 			survey.ReplaceSurveyAnswer(response);

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -45,7 +46,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.BloodThinnersPage_BloodThinners;
             response.Answer = "Blood Thinners";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // This replaces rather than adds, so tapping "Yes" again after going back should not
             // record a duplicate.
             survey.ReplaceSurveyAnswer(response);

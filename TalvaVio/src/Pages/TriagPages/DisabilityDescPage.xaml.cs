@@ -48,7 +48,7 @@ namespace TalvaVio.Pages.TriagPages
             // The free text goes through RemoveSpecialsChars, and the same cleaned value fills
             // both Answer and AppUIAnswer.
             response.Answer = response.AppUIAnswer = textboxView.getAnswer().RemoveSpecialsChars();
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             // After the description, the flow joins the No branch of DisabilityPage at

@@ -5,6 +5,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -41,7 +42,7 @@ namespace TalvaVio.Pages.TriagPages
             // Answer holds the literal "true"/"false", while AppUIAnswer holds the localized label
             // shown to the user.
             response.Answer = "true";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             // Only this branch opens DisabilityDescPage, which saves question 14 as well.
@@ -52,7 +53,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new ChronicIllnessPage(survey));

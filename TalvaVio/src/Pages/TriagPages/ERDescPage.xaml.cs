@@ -50,14 +50,14 @@ namespace TalvaVio.Pages.TriagPages
         {
             // The reason text is cleaned with RemoveSpecialsChars before it is stored.
             reasonResponse.Answer = reasonResponse.AppUIAnswer = calenderView.getAnswer1().RemoveSpecialsChars();
-            reasonResponse.ModifierAnswerId = 20;
+            reasonResponse.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(reasonResponse);
 
             // The date is stored with ToShortDateString, so the stored text follows the device's
             // current culture format.
             dateResponse.Answer = calenderView.getAnswer2().ToShortDateString();
             dateResponse.AppUIAnswer = calenderView.getAnswer2().ToShortDateString();
-            dateResponse.ModifierAnswerId = 20;
+            dateResponse.ModifierAnswerId = (int)AvailableModifier.None;
             // Both answers are saved before navigation, so SurgeryPage receives the survey with
             // questions 21 and 22 already set.
             survey.ReplaceSurveyAnswer(dateResponse);

@@ -41,7 +41,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.Yes;
             response.Answer = "true";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new ERDescPage(survey));
@@ -51,7 +51,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new SurgeryPage(survey));
@@ -62,7 +62,7 @@ namespace TalvaVio.Pages.TriagPages
             response.AppUIAnswer = AppResources.Unknown;
             // Answer holds the literal "Unknown" rather than "true"/"false".
             response.Answer = "Unknown";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new SurgeryPage(survey));

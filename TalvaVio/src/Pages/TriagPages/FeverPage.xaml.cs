@@ -46,7 +46,7 @@ namespace TalvaVio.Pages.TriagPages
             // Answer holds "Yes"/"No"/"Unknown" here, unlike the "true"/"false" used on the ER and
             // disability pages.
             response.Answer = "Yes";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new ChronicIllnessPage(survey));
@@ -56,7 +56,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.FeverPage_NoFever;
             response.Answer = "No";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new ChronicIllnessPage(survey));
@@ -66,7 +66,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.Unknown;
             response.Answer = "Unknown";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
 
             await Navigation.PushAsync(new ChronicIllnessPage(survey));

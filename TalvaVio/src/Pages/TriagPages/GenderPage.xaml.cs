@@ -62,7 +62,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.Male;
             response.Answer = "Male";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // Besides saving the survey answer, this sets Visitor.Gender in lowercase, while
             // Answer uses a capitalised value.
             survey.Visitor.Gender = "male";
@@ -86,7 +86,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.Female;
             response.Answer = "Female";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.Visitor.Gender = "female";
             survey.ReplaceSurveyAnswer(response);
 

@@ -4,6 +4,7 @@ namespace TalvaVio.Pages.TriagPages
     using TalvaVio.Models;
     using TalvaVio.Pages.BasePages;
     using TalvaVio.Resources;
+    using TalvaVio.Types;
     using TalvaVio.Views;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
@@ -40,7 +41,7 @@ namespace TalvaVio.Pages.TriagPages
             // Answer stores fixed "true"/"false" strings, while the localized text shown to the
             // user goes into AppUIAnswer.
             this.response.Answer = "true";
-            this.response.ModifierAnswerId = 20;
+            this.response.ModifierAnswerId = (int)AvailableModifier.None;
             // The answer is recorded before navigating, so the ERPage receives a survey that
             // already includes it.
             this.survey.ReplaceSurveyAnswer(this.response);
@@ -52,7 +53,7 @@ namespace TalvaVio.Pages.TriagPages
             this.response.AppUIAnswer = AppResources.No;
             this.response.Answer = "false";
             // Both answers carry the same ModifierAnswerId.
-            this.response.ModifierAnswerId = 20;
+            this.response.ModifierAnswerId = (int)AvailableModifier.None;
             this.survey.ReplaceSurveyAnswer(this.response);
             await this.Navigation.PushAsync(new ERPage(this.survey));
         }

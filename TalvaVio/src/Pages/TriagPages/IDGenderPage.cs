@@ -4,6 +4,7 @@ using System.Linq;
 using TalvaVio.Extensions;
 using TalvaVio.Models;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using TalvaVio.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -128,7 +129,7 @@ namespace TalvaVio.Pages.TriagPages
                 _survey.Visitor.IDGender = genderItemValue.ToLower();
                 _Response.Answer = genderItemValue;
                 _Response.AppUIAnswer = gender;
-                _Response.ModifierAnswerId = 20;
+                _Response.ModifierAnswerId = (int)AvailableModifier.None;
 
                 // The answer object is created once per page, so a repeated submit after
                 // navigating back passes the same object each time.

@@ -45,7 +45,7 @@ namespace TalvaVio.Pages.TriagPages
             // English value stored in the survey.
             this.response.AppUIAnswer = TalvaVio.Resources.AppResources.Yes;
             this.response.Answer = "Yes";
-            this.response.ModifierAnswerId = 20;
+            this.response.ModifierAnswerId = (int)TalvaVio.Types.AvailableModifier.None;
             // Replaces rather than appends, so going back and answering again keeps a single
             // answer for this question.
             this.survey.ReplaceSurveyAnswer(this.response);
@@ -56,7 +56,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             this.response.AppUIAnswer = TalvaVio.Resources.AppResources.No;
             this.response.Answer = "No";
-            this.response.ModifierAnswerId = 20;
+            this.response.ModifierAnswerId = (int)TalvaVio.Types.AvailableModifier.None;
             this.survey.ReplaceSurveyAnswer(this.response);
             await this.Navigation.PushAsync(new BleedingDisorderPage(this.survey));
         }

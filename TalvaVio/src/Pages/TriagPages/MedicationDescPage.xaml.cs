@@ -2,6 +2,7 @@ using System;
 using TalvaVio.Extensions;
 using TalvaVio.Models;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using TalvaVio.Views;
 using Xamarin.Forms.Xaml;
 
@@ -40,7 +41,7 @@ namespace TalvaVio.Pages.TriagPages
             // Answer and AppUIAnswer get the same cleaned text, so the summary shows exactly what
             // is stored.
             response.Answer = response.AppUIAnswer = textboxView.getAnswer().RemoveSpecialsChars();
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             // The reused answer object replaces any earlier entry when the user comes back and
             // resubmits.
             survey.ReplaceSurveyAnswer(response);

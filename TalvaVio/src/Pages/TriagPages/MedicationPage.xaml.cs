@@ -44,7 +44,7 @@ namespace TalvaVio.Pages.TriagPages
             response.Answer = "true";
             // The modifier id is 20 whichever button is pressed, so only Answer tells yes and no
             // apart.
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new MedicationDescPageV2(survey));
         }
@@ -53,7 +53,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             // Saying no skips the description step, so no MedicationDesc answer is written from
             // this path.

@@ -43,7 +43,7 @@ namespace TalvaVio.Pages.TriagPages
             response.AppUIAnswer = AppResources.Yes;
             response.Answer = "true";
             // The modifier id stays 20 for both answers.
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new FeverPage(survey));
         }
@@ -52,7 +52,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new FeverPage(survey));
         }

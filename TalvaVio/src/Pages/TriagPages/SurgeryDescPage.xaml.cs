@@ -2,6 +2,7 @@ using System;
 using TalvaVio.Extensions;
 using TalvaVio.Models;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using TalvaVio.Views;
 using Xamarin.Forms.Xaml;
 
@@ -53,12 +54,12 @@ namespace TalvaVio.Pages.TriagPages
             // not a fixed format.
             response_date.Answer = calenderView.getAnswer2().ToShortDateString();
             response_date.AppUIAnswer = calenderView.getAnswer2().ToShortDateString();
-            response_date.ModifierAnswerId = 20;
+            response_date.ModifierAnswerId = (int)AvailableModifier.None;
 
             // The free-text procedure reason is cleaned of special characters before being stored
             // and shown.
             response_reason.Answer = response_reason.AppUIAnswer = calenderView.getAnswer1().RemoveSpecialsChars();
-            response_reason.ModifierAnswerId = 20;
+            response_reason.ModifierAnswerId = (int)AvailableModifier.None;
 
             // Each answer replaces its own earlier entry, so resubmitting leaves no duplicates.
             survey.ReplaceSurveyAnswer(response_date);

@@ -43,7 +43,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.Yes;
             response.Answer = "true";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             await Navigation.PushAsync(new SurgeryDescPage(survey));
         }
@@ -52,7 +52,7 @@ namespace TalvaVio.Pages.TriagPages
         {
             response.AppUIAnswer = AppResources.No;
             response.Answer = "false";
-            response.ModifierAnswerId = 20;
+            response.ModifierAnswerId = (int)AvailableModifier.None;
             survey.ReplaceSurveyAnswer(response);
             // On the no path, no date or reason answers are written.
             await Navigation.PushAsync(new AllergyPage(survey));

@@ -421,7 +421,7 @@ namespace TalvaVio.Pages.TriagPages
             return new SurveyAnswer()
             {
                 SurveyQuestionId = surveyQuestionId,
-                ModifierAnswerId = 20,
+                ModifierAnswerId = (int)AvailableModifier.None,
                 AppUIGroup = $"{_surveyType}_{_mobilePageNumber}"
             };
         }

@@ -146,7 +146,7 @@ namespace TalvaVio.Pages.TriagPages
                             new SurveyAnswer()
                             {
                                 SurveyQuestionId = ScreeningQuestions.Questions[i].Id,
-                                ModifierAnswerId = 20
+                                ModifierAnswerId = (int)AvailableModifier.None
                             });
                         var questionRow = new RowDefinition();
                         questionRow.Height = GridLength.Auto;
@@ -195,7 +195,7 @@ namespace TalvaVio.Pages.TriagPages
                                 new SurveyAnswer()
                                 {
                                     SurveyQuestionId = ScreeningQuestions.Questions[i].Id + 1,
-                                    ModifierAnswerId = 20
+                                    ModifierAnswerId = (int)AvailableModifier.None
                                 });
                             var countryLabelRow = new RowDefinition();
                             countryLabelRow.Height = GridLength.Auto;

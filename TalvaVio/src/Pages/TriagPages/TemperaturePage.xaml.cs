@@ -2,6 +2,7 @@ using TalvaVio.CustomComponents;
 using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
+using TalvaVio.Types;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -53,13 +54,13 @@ namespace TalvaVio.Pages.TriagPages
                     {
                         response.AppUIAnswer = AppResources.TemperaturePage_NoFever;
                         response.Answer = answer.Text;
-                        response.ModifierAnswerId = 20;
+                        response.ModifierAnswerId = (int)AvailableModifier.None;
                     }
                     else if (celsius >= 37.2 && celsius < 41)
                     {
                         response.AppUIAnswer = AppResources.TemperaturePage_Fever;
                         response.Answer = answer.Text;
-                        response.ModifierAnswerId = 20;
+                        response.ModifierAnswerId = (int)AvailableModifier.None;
                     }
                     else
                     {
@@ -69,7 +70,7 @@ namespace TalvaVio.Pages.TriagPages
                         error = await DisplayAlert(AppResources.Error, AppResources.TemperaturePage_AreYouSureThisIsRightFever + " " + temp.ToString(), AppResources.No, AppResources.Yes);
                         response.AppUIAnswer = AppResources.TemperaturePage_Extreme;
                         response.Answer = answer.Text;
-                        response.ModifierAnswerId = 20;
+                        response.ModifierAnswerId = (int)AvailableModifier.None;
                     }
                 }
             }
