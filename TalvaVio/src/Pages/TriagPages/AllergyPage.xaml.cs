@@ -6,6 +6,7 @@ using TalvaVio.Pages.BasePages;
 using TalvaVio.Views;
 using TalvaVio.Resources;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -28,7 +29,7 @@ namespace TalvaVio.Pages.TriagPages
 
             response = new SurveyAnswer();
             response.Question = "Allergy";
-            response.SurveyQuestionId = 26;
+            response.SurveyQuestionId = SurveyIds.AnyAllergy;
             // Marked as a follow-up, with FollowUpTo grouping it under the allergies heading of
             // the summary.
             response.IsFollowUp = true;

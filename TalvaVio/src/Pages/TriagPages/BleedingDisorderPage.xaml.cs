@@ -7,6 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TalvaVio.Models;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -33,7 +34,7 @@ namespace TalvaVio.Pages.TriagPages
 
 			response = new Models.SurveyAnswer();
 			response.Question = "Bleeding Disorder";
-			response.SurveyQuestionId = 38;
+			response.SurveyQuestionId = SurveyIds.BloodDisorder;
 			response.IsFollowUp = true;
 			response.FollowUpTo = AppResources.SummaryPage_BleedingDisorder;
 		}

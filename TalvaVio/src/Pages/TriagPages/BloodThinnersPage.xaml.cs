@@ -6,6 +6,7 @@ using Xamarin.Forms.Xaml;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 
 namespace TalvaVio.Pages.TriagPages
 {
@@ -32,7 +33,7 @@ namespace TalvaVio.Pages.TriagPages
             // "No" adds nothing.
             response = new SurveyAnswer();
             response.Question = "Bleeding Disorder";
-            response.SurveyQuestionId = 38;
+            response.SurveyQuestionId = SurveyIds.BloodDisorder;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_BleedingDisorder;
         }

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Polly;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 using TalvaVio.Resources;
 using TalvaVio.Extensions;
 
@@ -43,7 +44,7 @@ namespace TalvaVio.Pages.TriagPages
             // Question id 18 is a follow-up filed under the medical history summary heading.
             response = new SurveyAnswer();
             response.Question = "ChronicIllnessDesc";
-            response.SurveyQuestionId = 18;
+            response.SurveyQuestionId = SurveyIds.MedHistory;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_MedicalHistory;
         }

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Polly;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 using TalvaVio.Resources;
 
 namespace TalvaVio.Pages.TriagPages
@@ -48,7 +49,7 @@ namespace TalvaVio.Pages.TriagPages
             // follow-up 18.
             response = new SurveyAnswer();
             response.Question = "ChronicIllness";
-            response.SurveyQuestionId = 17;
+            response.SurveyQuestionId = SurveyIds.AnyChronicIllness;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_MedicalHistory;
         }

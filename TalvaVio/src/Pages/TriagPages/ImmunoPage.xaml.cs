@@ -34,7 +34,7 @@ namespace TalvaVio.Pages.TriagPages
             // Create the response
             this.response = new TalvaVio.Models.SurveyAnswer();
             this.response.Question = "Immunocompromised";
-            this.response.SurveyQuestionId = 37;
+            this.response.SurveyQuestionId = TalvaVioApi.Common.V1.SurveyIds.Immunocompromised;
             this.response.IsFollowUp = true;
             this.response.FollowUpTo = TalvaVio.Resources.AppResources.SummaryPage_Immunocompromised;
         }

@@ -3,6 +3,7 @@ using TalvaVio.Extensions;
 using TalvaVio.Models;
 using TalvaVio.Resources;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 using TalvaVio.Views;
 using Xamarin.Forms.Xaml;
 
@@ -31,7 +32,7 @@ namespace TalvaVio.Pages.TriagPages
 
             response = new SurveyAnswer();
             response.Question = "MedicationDesc";
-            response.SurveyQuestionId = 29;
+            response.SurveyQuestionId = SurveyIds.Medications;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_Medications;
         }

@@ -2,6 +2,7 @@ using TalvaVio.Models;
 using TalvaVio.Pages.BasePages;
 using TalvaVio.Resources;
 using TalvaVio.Types;
+using TalvaVioApi.Common.V1;
 using TalvaVio.Views;
 using Xamarin.Forms.Xaml;
 
@@ -33,7 +34,7 @@ namespace TalvaVio.Pages.TriagPages
 
             response = new SurveyAnswer();
             response.Question = "Medication";
-            response.SurveyQuestionId = 28;
+            response.SurveyQuestionId = SurveyIds.AnyMedication;
             response.IsFollowUp = true;
             response.FollowUpTo = AppResources.SummaryPage_Medications;
         }
