@@ -25,7 +25,7 @@ namespace TalvaVio.Pages.TriagPages
             choiceView.OnYesButtonClicked += YesButtonClickedEvent;
             choiceView.OnNoButtonClicked += NoButtonClickedEvent;
             choiceView.OnUnkownButtonClicked += UnkownButtonClickedEvent;
-            Content = CreateGridWithProgressBarAndContent(choiceView, ProgressBarSection.Allergies, 1);
+            Content = CreateGridWithProgressBarAndContent(choiceView, ProgressBarSection.Allergies, (int)ProgressBarPage.Page1);
 
             response = new SurveyAnswer();
             response.Question = "Allergy";

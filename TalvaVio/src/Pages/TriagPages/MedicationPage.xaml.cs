@@ -30,7 +30,7 @@ namespace TalvaVio.Pages.TriagPages
             binaryView.OnNoButtonClicked += NoButtonClickedEvent;
 
             // The progress bar shows step 1 of the Medications section.
-            this.Content = BasePage.CreateGridWithProgressBarAndContent(binaryView, ProgressBarSection.Medications, 1);
+            this.Content = BasePage.CreateGridWithProgressBarAndContent(binaryView, ProgressBarSection.Medications, (int)ProgressBarPage.Page1);
 
             response = new SurveyAnswer();
             response.Question = "Medication";
