@@ -90,8 +90,7 @@ namespace TalvaVio.Pages.TriagPages
 
                 foreach (QuestionModel question in availableQuestions)
                 {
-                    View questionView = CreateQuestionView(question);
-                    questionsStack.Children.Add(questionView);
+                    questionsStack.Children.Add(CreateQuestionView(question));
                 }
 
                 return questionsStack;
