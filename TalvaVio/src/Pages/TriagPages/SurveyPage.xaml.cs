@@ -242,8 +242,8 @@ namespace TalvaVio.Pages.TriagPages
         }
 
         /// <summary>
-        /// Years, months and days are always shown; hours and minutes come with DurationHour and
-        /// DurationSecond, seconds only with DurationSecond.
+        /// Years, months and days are always shown; hours and minutes come with DurationYMDHM and
+        /// DurationYMDHMS, seconds only with DurationYMDHMS.
         /// </summary>
         private void CreateDurationView(Layout<View> container, QuestionModel question)
         {
