@@ -84,7 +84,7 @@ namespace TalvaVio.Views
 			}
 		}
 
-        public void entryTextChanged(object obj, EventArgs args)
+        public void entryTextChanged(object sender, EventArgs args)
         {
             // Any non-empty text, including only spaces, enables Next; clearing the entry disables
             // it again.

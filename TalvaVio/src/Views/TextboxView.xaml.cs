@@ -75,7 +75,7 @@ namespace TalvaVio.Views
             }
         }
 
-        public void entryTextChanged(object obj, EventArgs args)
+        public void entryTextChanged(object sender, EventArgs args)
         {
             
             // Text.Length assumes Text is non-null when this handler runs.
