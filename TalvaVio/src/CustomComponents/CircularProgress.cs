@@ -32,15 +32,15 @@ namespace TalvaVio.CustomComponents
                 // does not make the countdown drift.
                 RemainTime = EndDate - DateTime.Now;
 
-                bool result = RemainTime.TotalSeconds > 1;
-                if (result)
+                bool hasTimeLeft = RemainTime.TotalSeconds > 1;
+                if (hasTimeLeft)
                     Ticked?.Invoke();
                 else
                     Completed?.Invoke();
 
                 // Returning false stops Device.StartTimer, so Completed fires only once per Start
                 // call.
-                return result;
+                return hasTimeLeft;
             });
         }
     }
